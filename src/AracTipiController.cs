@@ -1,0 +1,89 @@
+using MvcTicariOtomasyon.Models.Siniflar;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace MvcTicariOtomasyon.Controllers
+{   
+    [Authorize]
+    public class AracTipiController : Controller
+    {
+        Context c = new Context();
+
+
+
+        public ActionResult Index()
+        {
+            var aractipleri = c.AracTipis.ToList();
+            return View(aractipleri);
+        }
+
+        public ActionResult Aractipidetay()
+        {
+            var aractipleri = c.AracTipis.ToList();
+            return View(aractipleri);
+        }
+
+        [HttpGet]
+        public ActionResult Aractipekle()
+        {
+            return View();
+        }
+
+        [HttpPost]
+        public ActionResult Aractipekle(MvcTicariOtomasyon.Models.Siniflar.AracTipi k)
+        {
+            try
+            {
+                c.AracTipis.Add(k);
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+
+        public ActionResult Aractipsil(int id)
+        {
+            try
+            {
+                var aractipsil = c.AracTipis.Find(id);
+                c.AracTipis.Remove(aractipsil);
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+
+        public ActionResult Aractipgetir(int id)
+        {
+            var aractipgetir = c.AracTipis.Find(id);           
+            return View("Aractipgetir", aractipgetir);
+        }
+
+        public ActionResult Aractipguncelle(MvcTicariOtomasyon.Models.Siniflar.AracTipi p)
+        {
+            try
+            {
+                var aracip = c.AracTipis.Find(p.Aractipiid);
+                aracip.Aractipiname = p.Aractipiname;
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using MvcTicariOtomasyon.Models.Siniflar;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace MvcTicariOtomasyon.Controllers
+{   
+    [Authorize]
+    public class CariHareketController : Controller
+    {
+        Context c = new Context();
+        public ActionResult Index()
+        {
+            var carihareketleri = c.CariHareketler.ToList();
+            return View(carihareketleri);
+        }
+
+        [HttpPost]
+        public ActionResult Carihareket(MvcTicariOtomasyon.Models.Siniflar.CariHareket k)
+        {
+            try
+            {
+                c.CariHareketler.Add(k);
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+
+        public ActionResult Hareketsil(int id)
+        {
+            try
+            {
+                var hareketsil = c.CariHareketler.Find(id);
+                c.CariHareketler.Remove(hareketsil);
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+    }
+}

@@ -1,0 +1,279 @@
+using MvcTicariOtomasyon.Models.Siniflar;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace MvcTicariOtomasyon.Controllers
+{
+    [Authorize]
+    public class DepoYakıtController : Controller
+    {
+        Context c = new Context();   
+        // GET: DepoYakıt
+        public ActionResult Index()
+        {
+            var degerler = c.Depoyakıt.ToList();
+            return View(degerler);
+        }
+        [HttpGet]
+        public ActionResult Yakıtekle()
+        {
+            List<SelectListItem> ddr1 = (from x in c.Araclars.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Aracplaka,
+                                             Value = x.Aracid.ToString()
+                                         }).ToList();
+            ViewBag.dgr1 = ddr1;
+            List<SelectListItem> ddr2 = (from x in c.Caris.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Cariad,
+                                             Value = x.Cariid.ToString()
+                                         }).ToList();
+            ViewBag.dgr2 = ddr2;
+            List<SelectListItem> ddr4 = (from x in c.Caris.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Cariad,
+                                             Value = x.Cariid.ToString()
+                                         }).ToList();
+            ViewBag.dgr4 = ddr4;
+            List<SelectListItem> ddr5 = (from x in c.YakıtDepos.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.DepoAdi,
+                                             Value = x.Yakitdepoid.ToString()
+                                         }).ToList();
+            ViewBag.dgr5 = ddr5;
+            List<SelectListItem> ddr6 = (from x in c.Guzergahs.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Guzergahadı,
+                                             Value = x.Guzergahid.ToString()
+                                         }).ToList();
+            ViewBag.dgr6 = ddr6;
+            return View();
+        }
+        [HttpPost]
+        public ActionResult Yakıtekle(Depoyakıt p)
+        {
+            try
+            {
+                decimal birimtutar;
+                birimtutar = p.AlinanLt * p.Birimtutar;
+                p.Toplamtutar = (int)birimtutar;
+                p.Yapılankm= p.Sonkm - p.İlkkm;
+                var yapılankm = (int)(p.Sonkm - p.İlkkm);
+                var yüzde = p.AlinanLt*100 / p.Yapılankm;
+                p.Yakıtyüzde = (decimal)yüzde;
+                c.Depoyakıt.Add(p);
+                c.SaveChanges();
+                var arc=c.Araclars.Find(p.Aracid);
+                var yakıtdepo = c.YakıtDepos.Find(p.Yakıtdepoid);
+                var cari = c.Caris.Find(arc.Cariid);
+                if(arc.Aracgrubuid == 1)
+                {                   
+                    arc.Km += yapılankm;
+                    c.SaveChanges();
+                    if (p.Arackart == true)
+                    {
+                        arc.Aracborc -= p.Toplamtutar;
+                        arc.AracBakiye -= p.Toplamtutar;
+                        c.SaveChanges();
+                    }                  
+                    yakıtdepo.KalanLT -= p.AlinanLt;
+                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    c.SaveChanges();                   
+                }
+                else
+                {
+                    arc.Km += yapılankm;
+                    if(p.Arackart==true)
+                    {
+                        arc.Aracborc -= p.Toplamtutar;
+                        arc.AracBakiye -= p.Toplamtutar;
+                        c.SaveChanges();
+                        cari.CariBorc -= p.Toplamtutar;
+                        cari.CariBakiye -= p.Toplamtutar;
+                        c.SaveChanges();
+                    }                  
+                    yakıtdepo.KalanLT -= p.AlinanLt;                
+                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    c.SaveChanges();
+
+                }
+                return RedirectToAction("Index");
+
+            }
+            catch (Exception ex) 
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+           
+        }
+        public ActionResult YakıtGetir(int id)
+        {
+            List<SelectListItem> ddr1 = (from x in c.Araclars.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Aracplaka,
+                                             Value = x.Aracid.ToString()
+                                         }).ToList();
+            ViewBag.dgr1 = ddr1;
+            List<SelectListItem> ddr2 = (from x in c.Caris.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Cariad,
+                                             Value = x.Cariid.ToString()
+                                         }).ToList();
+            ViewBag.dgr2 = ddr2;
+            List<SelectListItem> ddr4 = (from x in c.Caris.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Cariad,
+                                             Value = x.Cariid.ToString()
+                                         }).ToList();
+            ViewBag.dgr4 = ddr4;
+            List<SelectListItem> ddr5 = (from x in c.YakıtDepos.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.DepoAdi,
+                                             Value = x.Yakitdepoid.ToString()
+                                         }).ToList();
+            ViewBag.dgr5 = ddr5;
+            List<SelectListItem> ddr6 = (from x in c.Guzergahs.ToList()
+                                         select new SelectListItem
+                                         {
+                                             Text = x.Guzergahadı,
+                                             Value = x.Guzergahid.ToString()
+                                         }).ToList();
+            ViewBag.dgr6 = ddr6;
+            var yakıtgetir = c.Depoyakıt.Find(id);
+            return View("Yakıtgetir",yakıtgetir);
+        }
+        public ActionResult YakıtGüncelle(Depoyakıt p)
+        {
+            try
+            {
+                var drm = c.Depoyakıt.Find(p.Depoyakıtid);
+                var drm1 = c.Araclars.Find(drm.Aracid);
+                var drm2 = c.Caris.Find(drm1.Cariid);
+                var drm3 = c.YakıtDepos.Find(drm.Yakıtdepoid);
+                decimal birimtutar;
+                birimtutar = drm.AlinanLt * drm.Birimtutar;
+                drm.Toplamtutar = (int)birimtutar;
+                drm.Yapılankm = drm.Sonkm - drm.İlkkm;
+                var yapılankm = (int)(drm.Sonkm-drm.İlkkm);
+                if (drm1.Aracgrubuid == 1)
+                {
+                
+                    drm1.Km -= yapılankm;
+                    c.SaveChanges();
+                    if (drm.Arackart == true)
+                    {
+                        drm1.Aracborc += drm.Toplamtutar;
+                        drm1.AracBakiye += drm.Toplamtutar;
+                        c.SaveChanges();
+                    }
+                
+                    drm3.KalanLT += drm.AlinanLt;
+                    drm3.DepoYüzde = (decimal)(drm3.KalanLT * 100 / drm3.DepoLT);
+                    c.SaveChanges();
+
+                }
+                else
+                {
+                   
+                    drm1.Km -= yapılankm;
+                    if (drm.Arackart == true)
+                    {
+                        drm1.Aracborc += drm.Toplamtutar;
+                        drm1.AracBakiye += drm.Toplamtutar;
+                        c.SaveChanges();
+                        drm2.CariBorc += drm.Toplamtutar;
+                        drm2.CariBakiye += drm.Toplamtutar;
+                        c.SaveChanges();
+                    }
+                
+                    drm3.KalanLT += drm.AlinanLt;
+                    c.SaveChanges();
+
+                }
+               
+                drm.AlinanLt = p.AlinanLt;               
+                drm.Birimtutar = p.Birimtutar;               
+                drm.İlkkm = p.İlkkm;                
+                drm.Sonkm = p.Sonkm;    
+                drm.Tarih = p.Tarih;                         
+                drm.Yakıtdepoid = p.Yakıtdepoid;
+                drm.Aracid=p.Aracid;
+                drm.Soforid = p.Soforid;
+                drm.Yapılankm=p.Sonkm-p.İlkkm;
+                decimal birim;
+                birim= p.AlinanLt*p.Birimtutar;
+                drm.Toplamtutar = (int)birim;
+                var yüz = (int)(p.Sonkm - p.İlkkm);  
+                var yüzde = p.AlinanLt*100 / drm.Yapılankm;
+                drm.Yakıtyüzde = (decimal)yüzde;                  
+                c.SaveChanges();
+                var arc = c.Araclars.Find(drm.Aracid);
+                var yakıtdepo = c.YakıtDepos.Find(drm.Yakıtdepoid);
+                var cari = c.Caris.Find(arc.Cariid);             
+                c.SaveChanges();
+
+
+                if (arc.Aracgrubuid == 1)
+                {                   
+
+                    arc.Km += yüz;
+                    c.SaveChanges();
+                    if (drm.Arackart == true)
+                    {
+                        arc.Aracborc -= drm.Toplamtutar;
+                        arc.AracBakiye -= drm.Toplamtutar;
+                        c.SaveChanges();
+                    }                  
+                    yakıtdepo.KalanLT -= drm.AlinanLt;
+                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    c.SaveChanges();
+                }
+                else
+                {                   
+
+                    arc.Km += yüz;
+                    if (drm.Arackart == true)
+                    {
+                        arc.Aracborc -= drm.Toplamtutar;
+                        arc.AracBakiye -= drm.Toplamtutar;
+                        c.SaveChanges();
+                        cari.CariBorc -= drm.Toplamtutar;
+                        cari.CariBakiye -= drm.Toplamtutar;
+                        c.SaveChanges();
+                    }                  
+                    yakıtdepo.KalanLT -= drm.AlinanLt;                 
+                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    c.SaveChanges();
+
+                }
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex) 
+            {
+                ViewBag.ErrorMessage=ex.Message;
+                return View("Error");
+            }
+           
+        }
+        public ActionResult Yakıtsil(int id)
+        {
+            var drm=c.Depoyakıt.Find(id);
+            c.Depoyakıt.Remove(drm);
+            c.SaveChanges();
+            return RedirectToAction("Index");
+        }
+    }
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using MvcTicariOtomasyon.Models.Siniflar;
+using System.Data.Entity.Validation;
+using static System.Collections.Specialized.BitVector32;
+using System.Data.Entity;
+
+namespace MvcTicariOtomasyon.Controllers
+{
+    [Authorize]
+    public class DepoyaYakitController : Controller
+    {
+        Context c = new Context();
+        // GET: DepoyaYakit
+        public ActionResult Index()
+        {
+            var degerler = c.DepoyaYakits.ToList();
+            return View(degerler);
+
+        }
+        [HttpGet]
+        public ActionResult Yakıtekle()
+        {
+            List<SelectListItem> degerler = (from x in c.YakıtDepos.ToList()
+                                             select new SelectListItem
+                                             {
+                                                 Text = x.DepoAdi,
+                                                 Value = x.Yakitdepoid.ToString()
+                                             }).ToList();
+            ViewBag.dgr1 = degerler;
+
+            List<SelectListItem> degerlerCari = (from x in c.Caris.ToList()
+                                                 select new SelectListItem
+                                                 {
+                                                     Text = x.Cariad,
+                                                     Value = x.Cariid.ToString()
+                                                 }).ToList();
+            ViewBag.dgr2 = degerlerCari;
+            List<SelectListItem> degerlerkasa = (from x in c.Kasas.ToList()
+                                                 select new SelectListItem
+                                                 {
+                                                     Text = x.Kasaadı,
+                                                     Value = x.Kasaid.ToString()
+                                                 }).ToList();
+            ViewBag.dgr3 = degerlerkasa;
+            return View();
+        }
+        [HttpPost]
+        public ActionResult Yakıtekle(DepoyaYakit p)
+        {
+            try
+            {
+                var firma = c.Caris.Find(p.Firmaid);
+                var depok = c.YakıtDepos.Find(p.YakıtDepoid);
+                var kasan = c.Kasas.Find(p.Kasaid);
+                p.KalanLT = depok.KalanLT + p.AlınanLT;
+                p.DepoYüzde = ((p.AlınanLT) * 100) / (depok.DepoLT);
+                p.ToplamFiyat = p.AlınanLT * p.BirimFiyat;
+
+                c.DepoyaYakits.Add(p);
+                c.SaveChanges();
+
+                int pop = p.AlınanLT * p.BirimFiyat;
+                int depoy = ((p.AlınanLT) * 100) / (p.YakıtDepo.DepoLT);
+                if (p.Firmaisle)
+                {
+
+                    firma.CariBorc -= pop;
+                    firma.CariAlacak += p.OdenenFiyat;
+                    firma.CariBakiye -= pop - p.OdenenFiyat;
+                    depok.KalanLT += p.AlınanLT;
+                    depok.DepoYüzde = ((p.AlınanLT) * 100) / (depok.DepoLT);
+                    kasan.Bakiye -= p.OdenenFiyat;
+                    kasan.Cikan -= p.OdenenFiyat;
+                    c.SaveChanges();
+
+                }
+                else
+                {
+                    depok.KalanLT += p.AlınanLT;
+                    depok.DepoYüzde = ((p.AlınanLT) * 100) / (depok.DepoLT);
+                    kasan.Bakiye -= p.OdenenFiyat;
+                    kasan.Cikan -= p.OdenenFiyat;
+                    c.SaveChanges();
+                }
+
+                return RedirectToAction("Index");
+            }
+            catch (Exception e)
+            {
+                ViewBag.ErrorMessage = e.Message;
+                return View("Error");
+            }
+        }
+        public ActionResult YakıtDepogetir(int id)
+        {
+            List<SelectListItem> degerler = (from x in c.YakıtDepos.ToList()
+                                             select new SelectListItem
+                                             {
+                                                 Text = x.DepoAdi,
+                                                 Value = x.Yakitdepoid.ToString()
+                                             }).ToList();
+            ViewBag.dgr1 = degerler;
+
+            List<SelectListItem> degerlerCari = (from x in c.Caris.ToList()
+                                                 select new SelectListItem
+                                                 {
+                                                     Text = x.Cariad,
+                                                     Value = x.Cariid.ToString()
+                                                 }).ToList();
+            ViewBag.dgr2 = degerlerCari;
+            List<SelectListItem> degerlerkasa = (from x in c.Kasas.ToList()
+                                                 select new SelectListItem
+                                                 {
+                                                     Text = x.Kasaadı,
+                                                     Value = x.Kasaid.ToString()
+                                                 }).ToList();
+            ViewBag.dgr3 = degerlerkasa;
+            var depoyayakit = c.DepoyaYakits.Find(id);
+            return View("YakıtDepogetir", depoyayakit);
+        }
+        public ActionResult YakıtDepogüncelle(DepoyaYakit updatedData)
+        {
+            try
+            {
+                DepoyaYakit depoyayakit = c.DepoyaYakits.Find(updatedData.Depoyayakitid);
+                var fir = c.Caris.Find(depoyayakit.Firmaid);
+                var depok = c.YakıtDepos.Find(depoyayakit.YakıtDepoid);
+                var kasan = c.Kasas.Find(depoyayakit.Kasaid);
+
+                var pop1 = depoyayakit.AlınanLT * depoyayakit.BirimFiyat;
+
+                if (depoyayakit.Firmaisle)
+                {
+                    fir.CariBorc += pop1;
+                    fir.CariAlacak -= depoyayakit.OdenenFiyat;
+                    fir.CariBakiye += pop1 - depoyayakit.OdenenFiyat;
+                    depok.KalanLT -= depoyayakit.AlınanLT;
+   
+                    kasan.Bakiye += depoyayakit.OdenenFiyat;
+                    kasan.Cikan += depoyayakit.OdenenFiyat;
+                    c.SaveChanges();
+                }
+                else
+                {
+                   
+                    depok.KalanLT -= depoyayakit.AlınanLT;
+
+                    kasan.Bakiye += depoyayakit.OdenenFiyat;
+                    kasan.Cikan += depoyayakit.OdenenFiyat;
+                    c.SaveChanges();
+                }
+
+
+
+                depoyayakit.Firmaid = updatedData.Firmaid;
+                depoyayakit.YakıtDepoid = updatedData.YakıtDepoid;
+                depoyayakit.Kasaid = updatedData.Kasaid;
+                depoyayakit.BirimFiyat = updatedData.BirimFiyat;
+                depoyayakit.AlınanLT = updatedData.AlınanLT;
+      
+                depoyayakit.OdenenFiyat = updatedData.OdenenFiyat;
+                depoyayakit.Firmaisle = updatedData.Firmaisle;
+
+                var pop = updatedData.AlınanLT * updatedData.BirimFiyat;
+                depoyayakit.ToplamFiyat = pop;
+                if (depoyayakit.Firmaisle)
+                {
+                    fir.CariBorc -= pop;
+                    fir.CariAlacak += depoyayakit.OdenenFiyat;
+                    fir.CariBakiye -= pop - depoyayakit.OdenenFiyat;
+                    depok.KalanLT += depoyayakit.AlınanLT;
+                    depok.DepoYüzde = ((depoyayakit.AlınanLT) * 100) / (depok.DepoLT);
+                    kasan.Bakiye -= depoyayakit.OdenenFiyat;
+                    kasan.Cikan -= depoyayakit.OdenenFiyat;
+                    c.SaveChanges();
+                }
+                else
+                {
+                    depok.KalanLT += depoyayakit.AlınanLT;
+                    depok.DepoYüzde = ((depoyayakit.AlınanLT) * 100) / (depok.DepoLT);
+                    kasan.Bakiye -= depoyayakit.OdenenFiyat;
+                    kasan.Cikan -= depoyayakit.OdenenFiyat;
+                    c.SaveChanges();
+                }
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception e)
+            {
+                ViewBag.ErrorMessage = e.Message;
+                return View("Error");
+            }
+
+          
+        }
+
+        public ActionResult Depoyayakitsil(int id)
+        {
+            try
+            {
+                DepoyaYakit depoyayakit = c.DepoyaYakits.Find(id);
+                c.DepoyaYakits.Remove(depoyayakit);
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception e)
+            {
+                ViewBag.ErrorMessage = e.Message;
+                return View("Error");
+            }
+        }
+    }
+}

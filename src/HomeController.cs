@@ -1,0 +1,34 @@
+using MvcTicariOtomasyon.Models.Siniflar;
+using System;
+using System.Linq;
+using System.Web.Mvc;
+
+namespace MvcTicariOtomasyon.Controllers
+{
+    [Authorize]
+    public class HomeController : Controller
+    {
+        Context c = new Context();
+        // GET: Home
+        public ActionResult Index()
+        {
+            try
+            {
+                int kasasayisi = c.Caris.Count();
+                ViewBag.CariHesapSayisi = kasasayisi;
+                decimal bakiye = (decimal)(c.Kasas.Sum(x => (int?)x.Bakiye) ?? 0);
+                ViewBag.Kasabakiyesi = bakiye;
+                int seferlersayı = c.Seferlers.Count();
+                ViewBag.toplamseferler = seferlersayı;
+                int arac = c.Araclars.Count();
+                ViewBag.toplamarac = arac;
+                return View();
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using MvcTicariOtomasyon.Models.Siniflar;
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace MvcTicariOtomasyon.Controllers
+{
+    [Authorize]
+    public class KasaController : Controller
+    {
+        Context c = new Context();
+        public ActionResult Index()
+        {
+            var degerler = c.Kasas.ToList();
+            return View(degerler);
+        }
+        public ActionResult Kasadetay()
+        {
+            var degerler = c.Kasas.ToList();
+            return View(degerler);
+        }
+        [HttpGet]
+        public ActionResult Kasaekle()
+        {
+            return View();
+        }
+        [HttpPost]
+        public ActionResult Kasaekle(Kasa p)
+        {
+            try
+            {
+                c.Kasas.Add(p);
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+        public ActionResult Kasasil(int id)
+        {
+            var ad = c.Kasas.Find(id);
+            c.Kasas.Remove(ad);
+            c.SaveChanges();
+            return RedirectToAction("Index");
+        }
+        public ActionResult Kasagetir(int id)
+        {
+            var ad = c.Kasas.Find(id);
+            return View("Kasagetir", ad);
+        }
+        public ActionResult Kasaguncelle(Kasa p)
+        {
+            try
+            {
+                var k = c.Kasas.Find(p.Kasaid);
+                k.Kasaadı = p.Kasaadı;
+                k.Giren = p.Giren;
+                k.Cikan = p.Cikan;
+                k.Bakiye = p.Bakiye;
+                c.SaveChanges();
+                return RedirectToAction("Index");
+            }
+            catch (Exception ex)
+            {
+                ViewBag.ErrorMessage = ex.Message;
+                return View("Error");
+            }
+        }
+    }
+}
