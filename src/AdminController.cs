@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity.Infrastructure.Interception;
 using System.Linq;
+using System.Security.Claims;
 using System.Security.Cryptography;
 using System.Web;
 using System.Web.Mvc;
@@ -13,7 +14,34 @@ namespace MvcTicariOtomasyon.Controllers
     public class AdminController : Controller
     {
         Context c = new Context();
-     
+
+        [AllowAnonymous]
+        public ActionResult GirisYap()
+        {
+            return View();
+        }
+        [HttpPost]
+        [AllowAnonymous]
+        public ActionResult GirisYap(string Kullaniciadi, string Sifre, string ReturnUrl)
+        {
+            var admin = c.Admins.FirstOrDefault(x => x.Kullaniciadi == Kullaniciadi);
+            if (admin != null && !string.IsNullOrEmpty(Sifre))
+            {
+                Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(Sifre, Convert.FromBase64String(admin.PasswordSalt), 10000);
+                if (Convert.ToBase64String(pbkdf2.GetBytes(20)) == admin.PasswordHash)
+                {
+                    var identity = new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, admin.Kullaniciadi) }, "ApplicationCookie");
+                    HttpContext.GetOwinContext().Authentication.SignIn(identity);
+                    if (!string.IsNullOrEmpty(ReturnUrl) && Url.IsLocalUrl(ReturnUrl))
+                    {
+                        return Redirect(ReturnUrl);
+                    }
+                    return RedirectToAction("Index", "Home");
+                }
+            }
+            ModelState.AddModelError("", "Kullanıcı adı veya şifre hatalı.");
+            return View();
+        }
         public ActionResult Index()
         {
             var degerler = c.Admins.ToList();
@@ -64,7 +92,7 @@ namespace MvcTicariOtomasyon.Controllers
                 else
                 {
                     TempData["ErrorMessage"] = "Demo Hesabında Admin Ekleyemezsiniz..";
-                    return RedirectToAction("AdminEkle");
+                    return RedirectToAction("Adminekle");
                 }
             }
             catch (Exception ex)

@@ -38,7 +38,7 @@ namespace MvcTicariOtomasyon.Controllers
                                            select new SelectListItem
                                            {
                                                Text = x.AracGrubuname,
-                                               Value = x.AracGrubus.ToString()
+                                               Value = x.AracGrubuid.ToString()
                                            }).ToList();
             ViewBag.dgr2 = deger2;
             List<SelectListItem> deger3 = (from x in c.Caris.ToList()
@@ -107,7 +107,7 @@ namespace MvcTicariOtomasyon.Controllers
                                            select new SelectListItem
                                            {
                                                Text = x.AracGrubuname,
-                                               Value = x.AracGrubus.ToString()
+                                               Value = x.AracGrubuid.ToString()
                                            }).ToList();
             ViewBag.dgr2 = deger2;
             List<SelectListItem> deger3 = (from x in c.Caris.ToList()

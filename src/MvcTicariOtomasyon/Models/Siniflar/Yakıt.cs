@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace MvcTicariOtomasyon.Models.Siniflar
+{
+    public class Yakıt
+    {
+        [Key]
+        public int Yakitid { get; set; }
+        public DateTime Tarih { get; set; }
+        public int Aracid { get; set; }
+        public int Soforid { get; set; }
+        public int Petrolid { get; set; }
+        public int Kasaid { get; set; }
+        public int Güzergahid { get; set; }
+        public int İlkkm { get; set; }
+        public int Sonkm { get; set; }
+        public int Yapılankm { get; set; }
+        public int AlinanLt { get; set; }
+        public decimal Birimtutar { get; set; }
+        public int Toplamtutar { get; set; }
+        public int Odenentutar { get; set; }
+        public int Yakıtyüzde { get; set; }
+        public bool Arackart { get; set; }
+        public bool Petrolkart { get; set; }
+    }
+}
