@@ -4,6 +4,12 @@ namespace MvcTicariOtomasyon.Models.Siniflar
 {
     public class Context : DbContext
     {
+        static Context()
+        {
+            // The tables come from App_Data/schema.sql: EF6 cannot create them in SQLite.
+            Database.SetInitializer<Context>(null);
+        }
+
         public DbSet<Admin> Admins { get; set; }
         public DbSet<Kasa> Kasas { get; set; }
         public DbSet<AracGrubu> AracGrubus { get; set; }
