@@ -329,7 +329,7 @@ namespace MvcTicariOtomasyon.Controllers
 
                 int km1 = yak.Sonkm - yak.İlkkm;
 
-                int yüzde = p.AlinanLt / p.Yapılankm;
+                int yüzde = yak.AlinanLt / yak.Yapılankm;
                 yak.Yakıtyüzde = yüzde;
 
 
