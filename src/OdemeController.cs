@@ -406,6 +406,7 @@ namespace MvcTicariOtomasyon.Controllers
                 if (p.Aracid != null) { odm.Aracid = p.Aracid; }
                 if (p.Cariid != null) { odm.Cariid = p.Cariid; }
                 c.SaveChanges(); // Değişiklikleri ödeme tablosuna kaydet
+                kasa = c.Kasas.Find(odm.Kasaid);
 
 
                 // 3. ADIM: YENİ ÇALIŞMAYI YAZMA

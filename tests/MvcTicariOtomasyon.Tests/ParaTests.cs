@@ -89,19 +89,22 @@ namespace MvcTicariOtomasyon.Tests
             Ekle(new Araclar { Aracplaka = "34 AB 1" });
             Ekle(new Cari { Cariad = "Ali" });
             Ekle(new Cari { Cariad = "Veli" });
+            Ekle(new Kasa { Kasaadı = "B" });
             new OdemeController().Odeme(new Odeme { OdemeTuru = 1, Tutar = 100, Kasaid = 1, Aracid = 1, Cariid = 1 });
 
-            new OdemeController().OdemeGuncelle(new Odeme { Odemeid = 1, OdemeTuru = 2, Tutar = 50, Kasaid = 1, Cariid = 2 });
+            new OdemeController().OdemeGuncelle(new Odeme { Odemeid = 1, OdemeTuru = 2, Tutar = 50, Kasaid = 2, Cariid = 2 });
 
-            Assert.Equal(-50, Bul<Kasa>(1).Bakiye);
+            Assert.Equal(0, Bul<Kasa>(1).Bakiye);
             Assert.Equal(0, Bul<Kasa>(1).Giren);
+            Assert.Equal(-50, Bul<Kasa>(2).Bakiye);
             Assert.Equal(0, Bul<Araclar>(1).AracBakiye);
             Assert.Equal(0, Bul<Cari>(1).CariBakiye);
             Assert.Equal(50, Bul<Cari>(2).CariBakiye);
             Assert.Empty(new Context().Arachareketler);
             var ch = new Context().CariHareketler.Single();
             Assert.Equal(new object[] { 2, 50, "Ödeme" }, new object[] { ch.Cariid, ch.Borc, ch.Acıklama });
-            Assert.Equal(-50, new Context().Kasahareketler.Single().Cıkan);
+            var kh = new Context().Kasahareketler.Single();
+            Assert.Equal(new object[] { 2, -50, -50 }, new object[] { kh.Kasaid, kh.Cıkan, kh.Bakiye });
             Assert.Null(Bul<Odeme>(1).Aracid);
         }
 
