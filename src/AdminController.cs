@@ -14,7 +14,7 @@ namespace MvcTicariOtomasyon.Controllers
     public class AdminController : Controller
     {
         Context c = new Context();
-
+     
         [AllowAnonymous]
         public ActionResult GirisYap()
         {
