@@ -10,11 +10,6 @@ namespace MvcTicariOtomasyon.Tests
 {
     public class ParaTests : TestVeritabani
     {
-        static List<T> Liste<T>(ActionResult sonuc)
-        {
-            return (List<T>)((ViewResult)sonuc).Model;
-        }
-
         [Fact]
         public void Gelir_EkleKasayaGirerGuncelleBaskaKasayaTasir()
         {

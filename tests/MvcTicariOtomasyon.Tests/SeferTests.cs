@@ -96,7 +96,7 @@ namespace MvcTicariOtomasyon.Tests
             Assert.Equal("Yağ:80,Fren:20", Bul<Aracmasraf>(1).Masraf);
             Assert.Equal(-100, Bul<Araclar>(2).AracBakiye);
             Assert.Equal(-100, new Context().Arachareketler.Single().Borc);
-            Assert.Single((List<Aracmasraf>)((ViewResult)new AracmasrafController().AracMasraf(2)).Model);
+            Assert.Single(Liste<Aracmasraf>(new AracmasrafController().AracMasraf(2)));
 
             new AracmasrafController().Aracmasrafsil(1);
             Assert.Empty(new Context().Aracmasraf);
@@ -108,8 +108,8 @@ namespace MvcTicariOtomasyon.Tests
             new AracHareketController().Aracharaket(new AracHareket { Aracid = 1, Alacak = 10 });
             new AracHareketController().Aracharaket(new AracHareket { Aracid = 2, Alacak = 20 });
 
-            Assert.Equal(20, ((List<AracHareket>)((ViewResult)new AracHareketController().AracHareketi(2)).Model).Single().Alacak);
-            Assert.Equal(2, ((List<AracHareket>)((ViewResult)new AracHareketController().Index()).Model).Count);
+            Assert.Equal(20, Liste<AracHareket>(new AracHareketController().AracHareketi(2)).Single().Alacak);
+            Assert.Equal(2, Liste<AracHareket>(new AracHareketController().Index()).Count);
             Assert.IsType<HttpNotFoundResult>(new AracHareketController().AracHareketi(99));
 
             new AracHareketController().Hareketsil(1);

@@ -55,7 +55,7 @@ namespace MvcTicariOtomasyon.Tests
             var c = new AracGrupController();
             c.Aracgrupekle(new AracGrubu { AracGrubuname = "Kendi" });
             c.Aracgrupguncelle(new AracGrubu { AracGrubuid = 1, AracGrubuname = "Taşeron" });
-            Assert.Equal("Taşeron", ((List<AracGrubu>)((ViewResult)new AracGrupController().Aracgrupdetay()).Model).Single().AracGrubuname);
+            Assert.Equal("Taşeron", Liste<AracGrubu>(new AracGrupController().Aracgrupdetay()).Single().AracGrubuname);
             new AracGrupController().Aracgrupsil(1);
             Assert.Empty(new Context().AracGrubus);
         }

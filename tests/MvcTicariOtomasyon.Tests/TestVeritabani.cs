@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Security.Claims;
@@ -43,6 +44,12 @@ namespace MvcTicariOtomasyon.Tests
             var controller = new T();
             controller.ControllerContext = new ControllerContext(new HttpContextWrapper(http), new RouteData(), controller);
             return controller;
+        }
+
+        /// <summary>The rows a list action hands to its view.</summary>
+        protected static List<T> Liste<T>(ActionResult sonuc)
+        {
+            return (List<T>)((ViewResult)sonuc).Model;
         }
 
         protected static T Ekle<T>(T satir) where T : class
