@@ -108,6 +108,8 @@ namespace MvcTicariOtomasyon.Controllers
             return View("AdminGetir", admin);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult AdminGüncelle(Admin p)
         {
             try
@@ -159,6 +161,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Adminsil(int id)
         {
             try
@@ -192,5 +196,14 @@ namespace MvcTicariOtomasyon.Controllers
         }
 
 
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -49,6 +49,8 @@ namespace MvcTicariOtomasyon.Controllers
 
 
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aracgrupsil(int id)
         {
             try
@@ -75,6 +77,8 @@ namespace MvcTicariOtomasyon.Controllers
 
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aracgrupguncelle(AracGrubu p)
         {
             var araccr = c.AracGrubus.Find(p.AracGrubuid);
@@ -90,6 +94,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = ex.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

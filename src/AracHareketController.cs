@@ -33,6 +33,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Hareketsil(int id)
         {
             try
@@ -62,5 +64,14 @@ namespace MvcTicariOtomasyon.Controllers
             return View(arachareketleri);
         }
         Context c = new Context();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

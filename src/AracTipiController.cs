@@ -48,6 +48,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aractipsil(int id)
         {
             try
@@ -70,6 +72,8 @@ namespace MvcTicariOtomasyon.Controllers
             return View("Aractipgetir", aractipgetir);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aractipguncelle(MvcTicariOtomasyon.Models.Siniflar.AracTipi p)
         {
             try
@@ -84,6 +88,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = ex.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -77,6 +77,8 @@ namespace MvcTicariOtomasyon.Controllers
                 return View("Error");
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aracsil(int id)
         {
             try
@@ -127,6 +129,8 @@ namespace MvcTicariOtomasyon.Controllers
             var aracbul = c.Araclars.Find(id);
             return View("Aracgetir", aracbul);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aracgüncelle(Araclar p)
         {
             try
@@ -159,6 +163,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = e.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -253,6 +253,8 @@ namespace MvcTicariOtomasyon.Controllers
 
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Aracmasrafsil(int id)
         {
             try
@@ -270,6 +272,15 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 
 }

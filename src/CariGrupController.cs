@@ -44,6 +44,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Carigrupsil(int id)
         {
             try
@@ -66,6 +68,8 @@ namespace MvcTicariOtomasyon.Controllers
             return View("Carigrupgetir", carigrupgetir);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Carigrupgüncelle(MvcTicariOtomasyon.Models.Siniflar.CariGrup p)
         {
             try
@@ -81,6 +85,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = ex.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

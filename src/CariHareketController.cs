@@ -33,6 +33,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Hareketsil(int id)
         {
             try
@@ -47,6 +49,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = ex.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

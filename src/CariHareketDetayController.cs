@@ -36,5 +36,14 @@ namespace MvcTicariOtomasyon.Controllers
             ViewBag.Cari = cari;
             return View(caridetay);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -155,10 +155,13 @@ namespace MvcTicariOtomasyon.Controllers
             var yakıtgetir = c.Depoyakıt.Find(id);
             return View("Yakıtgetir",yakıtgetir);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult YakıtGüncelle(Depoyakıt p)
         {
             try
             {
+                var islem = c.Database.BeginTransaction();
                 var drm = c.Depoyakıt.Find(p.Depoyakıtid);
                 var drm1 = c.Araclars.Find(drm.Aracid);
                 var drm2 = c.Caris.Find(drm1.Cariid);
@@ -200,6 +203,7 @@ namespace MvcTicariOtomasyon.Controllers
                     }
                 
                     drm3.KalanLT += drm.AlinanLt;
+                    drm3.DepoYüzde = (decimal)(drm3.KalanLT * 100 / drm3.DepoLT);
                     c.SaveChanges();
 
                 }
@@ -212,6 +216,7 @@ namespace MvcTicariOtomasyon.Controllers
                 drm.Yakıtdepoid = p.Yakıtdepoid;
                 drm.Aracid=p.Aracid;
                 drm.Soforid = p.Soforid;
+                drm.Arackart = p.Arackart;
                 drm.Yapılankm=p.Sonkm-p.İlkkm;
                 decimal birim;
                 birim= p.AlinanLt*p.Birimtutar;
@@ -259,21 +264,54 @@ namespace MvcTicariOtomasyon.Controllers
                     c.SaveChanges();
 
                 }
+                islem.Commit();
                 return RedirectToAction("Index");
             }
             catch (Exception ex) 
             {
+                c.Database.CurrentTransaction?.Rollback();
                 ViewBag.ErrorMessage=ex.Message;
                 return View("Error");
             }
            
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Yakıtsil(int id)
         {
             var drm=c.Depoyakıt.Find(id);
+            if (drm == null)
+            {
+                return HttpNotFound();
+            }
+            var arc = c.Araclars.Find(drm.Aracid);
+            var yakıtdepo = c.YakıtDepos.Find(drm.Yakıtdepoid);
+            arc.Km -= drm.Yapılankm;
+            if (drm.Arackart == true)
+            {
+                arc.Aracborc += drm.Toplamtutar;
+                arc.AracBakiye += drm.Toplamtutar;
+                if (arc.Aracgrubuid != 1)
+                {
+                    var cari = c.Caris.Find(arc.Cariid);
+                    cari.CariBorc += drm.Toplamtutar;
+                    cari.CariBakiye += drm.Toplamtutar;
+                }
+            }
+            yakıtdepo.KalanLT += drm.AlinanLt;
+            yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
             c.Depoyakıt.Remove(drm);
             c.SaveChanges();
             return RedirectToAction("Index");
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var depok = c.YakıtDepos.Find(p.YakıtDepoid);
                 var kasan = c.Kasas.Find(p.Kasaid);
                 p.KalanLT = depok.KalanLT + p.AlınanLT;
-                p.DepoYüzde = ((p.AlınanLT) * 100) / (depok.DepoLT);
+                p.DepoYüzde = ((p.KalanLT) * 100) / (depok.DepoLT);
                 p.ToplamFiyat = p.AlınanLT * p.BirimFiyat;
 
                 c.DepoyaYakits.Add(p);
@@ -72,7 +72,7 @@ namespace MvcTicariOtomasyon.Controllers
                     firma.CariAlacak += p.OdenenFiyat;
                     firma.CariBakiye -= pop - p.OdenenFiyat;
                     depok.KalanLT += p.AlınanLT;
-                    depok.DepoYüzde = ((p.AlınanLT) * 100) / (depok.DepoLT);
+                    depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
                     kasan.Bakiye -= p.OdenenFiyat;
                     kasan.Cikan -= p.OdenenFiyat;
                     c.SaveChanges();
@@ -81,7 +81,7 @@ namespace MvcTicariOtomasyon.Controllers
                 else
                 {
                     depok.KalanLT += p.AlınanLT;
-                    depok.DepoYüzde = ((p.AlınanLT) * 100) / (depok.DepoLT);
+                    depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
                     kasan.Bakiye -= p.OdenenFiyat;
                     kasan.Cikan -= p.OdenenFiyat;
                     c.SaveChanges();
@@ -122,6 +122,8 @@ namespace MvcTicariOtomasyon.Controllers
             var depoyayakit = c.DepoyaYakits.Find(id);
             return View("YakıtDepogetir", depoyayakit);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult YakıtDepogüncelle(DepoyaYakit updatedData)
         {
             try
@@ -153,7 +155,7 @@ namespace MvcTicariOtomasyon.Controllers
                     kasan.Cikan += depoyayakit.OdenenFiyat;
                     c.SaveChanges();
                 }
-
+                depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
 
 
                 depoyayakit.Firmaid = updatedData.Firmaid;
@@ -164,6 +166,9 @@ namespace MvcTicariOtomasyon.Controllers
       
                 depoyayakit.OdenenFiyat = updatedData.OdenenFiyat;
                 depoyayakit.Firmaisle = updatedData.Firmaisle;
+                fir = c.Caris.Find(depoyayakit.Firmaid);
+                depok = c.YakıtDepos.Find(depoyayakit.YakıtDepoid);
+                kasan = c.Kasas.Find(depoyayakit.Kasaid);
 
                 var pop = updatedData.AlınanLT * updatedData.BirimFiyat;
                 depoyayakit.ToplamFiyat = pop;
@@ -173,7 +178,7 @@ namespace MvcTicariOtomasyon.Controllers
                     fir.CariAlacak += depoyayakit.OdenenFiyat;
                     fir.CariBakiye -= pop - depoyayakit.OdenenFiyat;
                     depok.KalanLT += depoyayakit.AlınanLT;
-                    depok.DepoYüzde = ((depoyayakit.AlınanLT) * 100) / (depok.DepoLT);
+                    depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
                     kasan.Bakiye -= depoyayakit.OdenenFiyat;
                     kasan.Cikan -= depoyayakit.OdenenFiyat;
                     c.SaveChanges();
@@ -181,7 +186,7 @@ namespace MvcTicariOtomasyon.Controllers
                 else
                 {
                     depok.KalanLT += depoyayakit.AlınanLT;
-                    depok.DepoYüzde = ((depoyayakit.AlınanLT) * 100) / (depok.DepoLT);
+                    depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
                     kasan.Bakiye -= depoyayakit.OdenenFiyat;
                     kasan.Cikan -= depoyayakit.OdenenFiyat;
                     c.SaveChanges();
@@ -198,11 +203,26 @@ namespace MvcTicariOtomasyon.Controllers
           
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Depoyayakitsil(int id)
         {
             try
             {
                 DepoyaYakit depoyayakit = c.DepoyaYakits.Find(id);
+                var fir = c.Caris.Find(depoyayakit.Firmaid);
+                var depok = c.YakıtDepos.Find(depoyayakit.YakıtDepoid);
+                var kasan = c.Kasas.Find(depoyayakit.Kasaid);
+                if (depoyayakit.Firmaisle)
+                {
+                    fir.CariBorc += depoyayakit.ToplamFiyat;
+                    fir.CariAlacak -= depoyayakit.OdenenFiyat;
+                    fir.CariBakiye += depoyayakit.ToplamFiyat - depoyayakit.OdenenFiyat;
+                }
+                depok.KalanLT -= depoyayakit.AlınanLT;
+                depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
+                kasan.Bakiye += depoyayakit.OdenenFiyat;
+                kasan.Cikan += depoyayakit.OdenenFiyat;
                 c.DepoyaYakits.Remove(depoyayakit);
                 c.SaveChanges();
                 return RedirectToAction("Index");
@@ -212,6 +232,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = e.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -79,6 +79,8 @@ namespace MvcTicariOtomasyon.Controllers
             var degergetir = c.Gelirs.Find(id);
             return View("Gelirgetir", degergetir);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Gelirguncelle(Gelir p)
         {
             try
@@ -130,6 +132,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
 
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Gelirsil(int id)
         {
             try
@@ -149,5 +153,14 @@ namespace MvcTicariOtomasyon.Controllers
 
 
 
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -84,6 +84,8 @@ namespace MvcTicariOtomasyon.Controllers
             var degergetir = c.Giders.Find(id);
             return View("Gidergetir", degergetir);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Giderguncelle(Gider p)
         {
             try
@@ -151,6 +153,8 @@ namespace MvcTicariOtomasyon.Controllers
                 return View("Error");
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Gidersil(int id)
         {
             try
@@ -168,5 +172,14 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

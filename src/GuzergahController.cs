@@ -39,6 +39,8 @@ namespace MvcTicariOtomasyon.Controllers
                 return View("Error");
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Guzergahsil(int id)
         {
             var ad = c.Guzergahs.Find(id);
@@ -51,6 +53,8 @@ namespace MvcTicariOtomasyon.Controllers
             var ad = c.Guzergahs.Find(id);
             return View("Guzergahgetir", ad);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Guzergahguncelle(Guzergah p)
         {
             try
@@ -65,6 +69,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = ex.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -30,5 +30,14 @@ namespace MvcTicariOtomasyon.Controllers
                 return View("Error");
             }
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

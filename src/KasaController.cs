@@ -40,6 +40,8 @@ namespace MvcTicariOtomasyon.Controllers
                 return View("Error");
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Kasasil(int id)
         {
             var ad = c.Kasas.Find(id);
@@ -52,6 +54,8 @@ namespace MvcTicariOtomasyon.Controllers
             var ad = c.Kasas.Find(id);
             return View("Kasagetir", ad);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Kasaguncelle(Kasa p)
         {
             try
@@ -69,6 +73,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = ex.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -15,5 +15,14 @@ namespace MvcTicariOtomasyon.Controllers
             var degerler = c.Kasahareketler.ToList();
             return View(degerler);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

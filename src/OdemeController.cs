@@ -311,6 +311,8 @@ namespace MvcTicariOtomasyon.Controllers
 
 
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult OdemeGuncelle(Odeme p)
         {
             var odm = c.Odemes.Find(p.Odemeid);
@@ -572,6 +574,8 @@ namespace MvcTicariOtomasyon.Controllers
                 return View("Error");
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Odemesil(int id)
         {
             try
@@ -591,6 +595,15 @@ namespace MvcTicariOtomasyon.Controllers
                 // Kullanıcıyı, hatayı gösterecek olan Error.cshtml sayfasına yönlendiriyoruz
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -69,5 +69,14 @@ namespace MvcTicariOtomasyon.Controllers
             // rather than an error.
             return View(values);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -699,6 +699,8 @@ namespace MvcTicariOtomasyon.Controllers
             var deger = c.Seferlers.Find(id);
             return View("SeferGetir", deger);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult SeferGüncelle(Seferler p)
         {
 
@@ -1547,6 +1549,8 @@ namespace MvcTicariOtomasyon.Controllers
             }
             return Json(null);
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Sefersil(int id)
         {
             try
@@ -1562,6 +1566,15 @@ namespace MvcTicariOtomasyon.Controllers
                 ViewBag.ErrorMessage = e.Message;
                 return View("Error");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace MvcTicariOtomasyon.Controllers
                 p.Yapılankm = p.Sonkm - p.İlkkm;
 
                 int km = p.Sonkm - p.İlkkm;
-                int yüzde = p.AlinanLt / p.Yapılankm;     //yakıt hesabı bu sabah otomobilin kaç km de kaç lt yakıt içtiğini hesaplıyacağız
+                int yüzde = p.AlinanLt * 100 / p.Yapılankm;     //yakıt hesabı bu sabah otomobilin 100 km de kaç lt yakıt içtiğini hesaplıyacağız
                 p.Yakıtyüzde = yüzde;
 
 
@@ -121,6 +121,12 @@ namespace MvcTicariOtomasyon.Controllers
                         arac.AracBakiye -= p.Toplamtutar;
 
                     }
+                    if (p.Petrolkart == true)
+                    {
+                        cari.CariBorc -= p.Toplamtutar;
+                        cari.CariAlacak += p.Odenentutar;
+                        cari.CariBakiye -= p.Toplamtutar - p.Odenentutar;
+                    }
                     kasa.Cikan -= p.Odenentutar;
                     kasa.Bakiye -= p.Odenentutar;
                     c.SaveChanges();
@@ -140,6 +146,11 @@ namespace MvcTicariOtomasyon.Controllers
                         cari1.CariBorc -= p.Toplamtutar;
                         cari1.CariBakiye -= p.Toplamtutar - p.Odenentutar;
                     }
+                    if (p.Petrolkart == true)
+                    {
+                        cari.CariBorc -= p.Toplamtutar;
+                        cari.CariBakiye -= p.Toplamtutar;
+                    }
                     kasa.Cikan -= p.Odenentutar;
                     kasa.Bakiye -= p.Odenentutar;
                     c.SaveChanges();
@@ -157,9 +168,42 @@ namespace MvcTicariOtomasyon.Controllers
 
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Yakıtsil(int id)
         {
             var yakit = c.Yakıts.Find(id);
+            if (yakit == null)
+            {
+                return HttpNotFound();
+            }
+            var arac = c.Araclars.Find(yakit.Aracid);
+            var cari = c.Caris.Find(yakit.Petrolid);
+            var cari1 = c.Caris.Find(arac.Cariid);
+            var kasa = c.Kasas.Find(yakit.Kasaid);
+            arac.Km -= yakit.Yapılankm;
+            if (yakit.Arackart == true)
+            {
+                arac.Aracborc += yakit.Toplamtutar;
+                arac.AracBakiye += yakit.Toplamtutar;
+                if (arac.Aracgrubuid != 1)
+                {
+                    cari1.CariBorc += yakit.Toplamtutar;
+                    cari1.CariBakiye += yakit.Toplamtutar - yakit.Odenentutar;
+                }
+            }
+            if (yakit.Petrolkart == true)
+            {
+                cari.CariBorc += yakit.Toplamtutar;
+                cari.CariBakiye += yakit.Toplamtutar;
+                if (arac.Aracgrubuid == 1)
+                {
+                    cari.CariAlacak -= yakit.Odenentutar;
+                    cari.CariBakiye -= yakit.Odenentutar;
+                }
+            }
+            kasa.Cikan += yakit.Odenentutar;
+            kasa.Bakiye += yakit.Odenentutar;
             c.Yakıts.Remove(yakit);
             c.SaveChanges();
 
@@ -228,10 +272,13 @@ namespace MvcTicariOtomasyon.Controllers
             return View("Yakıtgetir", yakit);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult YakıtGüncelle(Yakıt p)
         {
             try
             {
+                var islem = c.Database.BeginTransaction();
                 var yak = c.Yakıts.Find(p.Yakitid);
                 var arac = c.Araclars.Find(yak.Aracid);
                 var cari = c.Caris.Find(yak.Petrolid);
@@ -319,7 +366,7 @@ namespace MvcTicariOtomasyon.Controllers
 
                 var arac1 = c.Araclars.Find(yak.Aracid);
                 var cari3 = c.Caris.Find(yak.Petrolid);
-                var cari4 = c.Caris.Find(arac.Cariid);
+                var cari4 = c.Caris.Find(arac1.Cariid);
                 var kasa1 = c.Kasas.Find(yak.Kasaid);
 
                 decimal topalamtutar1 = yak.AlinanLt * yak.Birimtutar;
@@ -329,7 +376,7 @@ namespace MvcTicariOtomasyon.Controllers
 
                 int km1 = yak.Sonkm - yak.İlkkm;
 
-                int yüzde = yak.AlinanLt / yak.Yapılankm;
+                int yüzde = yak.AlinanLt * 100 / yak.Yapılankm;
                 yak.Yakıtyüzde = yüzde;
 
 
@@ -381,10 +428,12 @@ namespace MvcTicariOtomasyon.Controllers
                     c.SaveChanges();
                 }
                 c.SaveChanges();
+                islem.Commit();
                 return RedirectToAction("Index");
             }
             catch (Exception hata)
             {
+                c.Database.CurrentTransaction?.Rollback();
                 ViewBag.ErrorMessage = hata.Message;
                 return View("Error");
             }
@@ -447,5 +496,14 @@ namespace MvcTicariOtomasyon.Controllers
         }
 
 
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -71,6 +71,8 @@ namespace MvcTicariOtomasyon.Controllers
 
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Yakıtdeposil(int id)
         {
             try
@@ -89,5 +91,14 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                c.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using System.Web.Mvc;
 using MvcTicariOtomasyon.Controllers;
 using MvcTicariOtomasyon.Models.Siniflar;
@@ -36,6 +38,16 @@ namespace MvcTicariOtomasyon.Tests
             Assert.Equal(350m, sonuc.ViewBag.Kasabakiyesi);
             Assert.Equal(0, sonuc.ViewBag.toplamseferler);
             Assert.Equal(1, sonuc.ViewBag.toplamarac);
+        }
+
+        [Fact]
+        public void SilVeGuncelleEylemleri_YalnizAntiForgeryliPostIleCalisir()
+        {
+            var eylemler = typeof(AdminController).Assembly.GetTypes().Where(t => typeof(Controller).IsAssignableFrom(t))
+                .SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                .Where(m => m.Name.EndsWith("sil") || m.Name.ToLowerInvariant().EndsWith("ncelle")).ToList();
+            Assert.Equal(34, eylemler.Count);
+            Assert.All(eylemler, m => Assert.True(m.IsDefined(typeof(HttpPostAttribute)) && (m.IsDefined(typeof(ValidateAntiForgeryTokenAttribute)) || m.Name == "Depogüncelle"), m.DeclaringType.Name + "." + m.Name));
         }
     }
 }

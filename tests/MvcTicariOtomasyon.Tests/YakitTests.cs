@@ -43,6 +43,42 @@ namespace MvcTicariOtomasyon.Tests
             var yakit = Bul<Yakıt>(1);
             Assert.Equal(4000, yakit.Toplamtutar);
             Assert.Equal(400, yakit.Yapılankm);
+            Assert.Equal(25, yakit.Yakıtyüzde);
+        }
+
+        [Theory]
+        [InlineData(1, -4000, 1000, -3000)]
+        [InlineData(2, -4000, 0, -4000)]
+        public void Yakıt_PetrolKartiFirmayiBorclandirirSilGeriAlir(int aracid, int borc, int alacak, int bakiye)
+        {
+            var yakit = Yakit(aracid, true);
+            yakit.Petrolkart = true;
+            new YakıtController().Yakıtekle(yakit);
+            var firma = Bul<Cari>(1);
+            Assert.Equal(new[] { borc, alacak, bakiye }, new[] { firma.CariBorc, firma.CariAlacak, firma.CariBakiye });
+
+            Assert.IsType<RedirectToRouteResult>(new YakıtController().Yakıtsil(1));
+            Assert.Equal(new[] { 1000, 0, 0, 0 }, Durum(aracid));
+            Assert.Equal(0, Bul<Cari>(1).CariBakiye + Bul<Cari>(1).CariAlacak);
+            Assert.Empty(new Context().Yakıts);
+            Assert.IsType<HttpNotFoundResult>(new YakıtController().Yakıtsil(1));
+        }
+
+        [Fact]
+        public void YakıtGüncelle_YeniAracinSahibiniBorclandirir_HatadaHicbirSeyYazilmaz()
+        {
+            Ekle(new Cari { Cariad = "Yeni Sahip" });
+            Ekle(new Araclar { Aracplaka = "35 CD 3", Aracgrubuid = 2, Cariid = 3, Km = 1000 });
+            new YakıtController().Yakıtekle(Yakit(2, true));
+            var yeni = Yakit(3, true);
+            yeni.Yakitid = 1;
+            new YakıtController().YakıtGüncelle(yeni);
+            var sonra = Durum(3).Concat(new[] { Bul<Cari>(3).CariBakiye }).ToArray();
+            Assert.Equal(new[] { 1400, -4000, 0, -1000, -3000 }, sonra);
+
+            yeni.Sonkm = yeni.İlkkm;
+            Assert.Equal("Error", ((ViewResult)new YakıtController().YakıtGüncelle(yeni)).ViewName);
+            Assert.Equal(sonra, Durum(3).Concat(new[] { Bul<Cari>(3).CariBakiye }));
         }
 
         [Fact]
@@ -96,8 +132,20 @@ namespace MvcTicariOtomasyon.Tests
             Assert.Equal(450, Bul<YakıtDepo>(1).KalanLT);
             Assert.Equal(new[] { 1100, -1500, -1500, 0 }, Durum(2));
 
+            yakit.Arackart = false;
+            new DepoYakıtController().YakıtGüncelle(yakit);
+            Assert.Equal(new[] { 1100, 0, 0, 0 }, Durum(2));
+            yakit.Sonkm = 1000;
+            Assert.Equal("Error", ((ViewResult)new DepoYakıtController().YakıtGüncelle(yakit)).ViewName);
+            Assert.Equal(450, Bul<YakıtDepo>(1).KalanLT);
+
+            yakit.Arackart = true;
+            yakit.Sonkm = 1100;
+            new DepoYakıtController().YakıtGüncelle(yakit);
             new DepoYakıtController().Yakıtsil(1);
             Assert.Empty(new Context().Depoyakıt);
+            Assert.Equal(new[] { 1000, 0, 0, 0 }, Durum(2));
+            Assert.Equal(50m, Bul<YakıtDepo>(1).DepoYüzde);
         }
 
         [Theory]
@@ -107,6 +155,7 @@ namespace MvcTicariOtomasyon.Tests
         {
             Assert.IsType<RedirectToRouteResult>(new DepoyaYakitController().Yakıtekle(new DepoyaYakit { YakıtDepoid = 1, Firmaid = 1, Kasaid = 1, AlınanLT = 200, BirimFiyat = 30, OdenenFiyat = 1000, Firmaisle = firmaisle }));
             Assert.Equal(700, Bul<YakıtDepo>(1).KalanLT);
+            Assert.Equal(70m, Bul<YakıtDepo>(1).DepoYüzde);
             Assert.Equal(-1000, Bul<Kasa>(1).Bakiye);
             Assert.Equal(firma, Bul<Cari>(1).CariBakiye);
             Assert.Equal(6000, Bul<DepoyaYakit>(1).ToplamFiyat);
@@ -115,6 +164,7 @@ namespace MvcTicariOtomasyon.Tests
         [Fact]
         public void YakıtDepogüncelle_EskiEtkiyiGeriAlipYeniyiUygular()
         {
+            Ekle(new Kasa { Kasaadı = "Şube" });
             new DepoyaYakitController().Yakıtekle(new DepoyaYakit { YakıtDepoid = 1, Firmaid = 1, Kasaid = 1, AlınanLT = 200, BirimFiyat = 30, OdenenFiyat = 1000, Firmaisle = true });
 
             new DepoyaYakitController().YakıtDepogüncelle(new DepoyaYakit { Depoyayakitid = 1, YakıtDepoid = 1, Firmaid = 1, Kasaid = 1, AlınanLT = 100, BirimFiyat = 30, OdenenFiyat = 500, Firmaisle = false });
@@ -123,8 +173,12 @@ namespace MvcTicariOtomasyon.Tests
             Assert.Equal(-500, Bul<Kasa>(1).Bakiye);
             Assert.Equal(0, Bul<Cari>(1).CariBakiye);
 
+            new DepoyaYakitController().YakıtDepogüncelle(new DepoyaYakit { Depoyayakitid = 1, YakıtDepoid = 1, Firmaid = 2, Kasaid = 2, AlınanLT = 100, BirimFiyat = 30, OdenenFiyat = 500, Firmaisle = true });
+            Assert.Equal(new[] { 0, -2500, -500 }, new[] { Bul<Kasa>(1).Bakiye, Bul<Cari>(2).CariBakiye, Bul<Kasa>(2).Bakiye });
+
             new DepoyaYakitController().Depoyayakitsil(1);
             Assert.Empty(new Context().DepoyaYakits);
+            Assert.Equal(new[] { 500, 0, 0, 0 }, new[] { Bul<YakıtDepo>(1).KalanLT, Bul<Cari>(2).CariBakiye, Bul<Cari>(2).CariAlacak, Bul<Kasa>(2).Bakiye });
         }
     }
 }
