@@ -139,6 +139,10 @@ namespace MvcTicariOtomasyon.Controllers
             try
             {
                 var g = c.Gelirs.Find(id);
+                var birkasa = c.Kasas.Find(g.kasaid);
+                birkasa.Giren -= g.Tutar;
+                birkasa.Bakiye -= g.Tutar;
+                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.gelirid == g.Gelirid));
                 c.Gelirs.Remove(g);
                 c.SaveChanges();
                 return RedirectToAction("Index");

@@ -160,6 +160,10 @@ namespace MvcTicariOtomasyon.Controllers
             try
             {
                 var g = c.Giders.Find(id);
+                var hesap = c.Kasas.Find(g.kasaid);
+                hesap.Cikan += g.Tutar;
+                hesap.Bakiye += g.Tutar;
+                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.giderid == g.Giderid));
                 c.Giders.Remove(g);
                 c.SaveChanges();
                 return RedirectToAction("Index");

@@ -44,6 +44,10 @@ namespace MvcTicariOtomasyon.Controllers
         public ActionResult Guzergahsil(int id)
         {
             var ad = c.Guzergahs.Find(id);
+            if (ad == null)
+            {
+                return HttpNotFound();
+            }
             c.Guzergahs.Remove(ad);
             c.SaveChanges();
             return RedirectToAction("Index");

@@ -45,6 +45,10 @@ namespace MvcTicariOtomasyon.Controllers
         public ActionResult Kasasil(int id)
         {
             var ad = c.Kasas.Find(id);
+            if (ad == null)
+            {
+                return HttpNotFound();
+            }
             c.Kasas.Remove(ad);
             c.SaveChanges();
             return RedirectToAction("Index");

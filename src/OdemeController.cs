@@ -194,9 +194,9 @@ namespace MvcTicariOtomasyon.Controllers
                     if (p.Aracid != null)
                     {
                         arac = c.Araclars.Find(p.Aracid);
-                        arac.Aracborc += p.Tutar;
-                        arac.Aracalacak += p.Tutar;
-                        arac.AracBakiye += p.Tutar;
+                        arac.Aracborc -= p.Tutar;
+                        arac.Aracalacak -= p.Tutar;
+                        arac.AracBakiye -= p.Tutar;
 
                         c.SaveChanges();
                         
@@ -224,9 +224,9 @@ namespace MvcTicariOtomasyon.Controllers
                     if (p.Cariid != null)
                     {
                         cari = c.Caris.Find(p.Cariid);
-                        cari.CariBorc += p.Tutar;
-                        cari.CariAlacak += p.Tutar;
-                        cari.CariBakiye += p.Tutar;
+                        cari.CariBorc -= p.Tutar;
+                        cari.CariAlacak -= p.Tutar;
+                        cari.CariBakiye -= p.Tutar;
 
                         c.SaveChanges();
                         CariHareket cariHareket = new CariHareket
@@ -379,19 +379,21 @@ namespace MvcTicariOtomasyon.Controllers
 
                     if (odm.Aracid != null)
                     {
+                        c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.Odemeid == odm.Odemeid));
                         var arac1 = c.Araclars.Find(odm.Aracid);
-                        arac1.Aracborc -= odm.Tutar;
-                        arac1.Aracalacak -= odm.Tutar;
-                        arac1.AracBakiye -= odm.Tutar;
+                        arac1.Aracborc += odm.Tutar;
+                        arac1.Aracalacak += odm.Tutar;
+                        arac1.AracBakiye += odm.Tutar;
                         c.SaveChanges();
                     }
 
                     if (odm.Cariid != null)
                     {
+                        c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Odemeid == odm.Odemeid));
                         var cari1 = c.Caris.Find(odm.Cariid);
-                        cari1.CariBorc -= odm.Tutar;
-                        cari1.CariAlacak -= odm.Tutar;
-                        cari1.CariBakiye -= odm.Tutar;
+                        cari1.CariBorc += odm.Tutar;
+                        cari1.CariAlacak += odm.Tutar;
+                        cari1.CariBakiye += odm.Tutar;
                         c.SaveChanges();
                     }
                 }
@@ -512,9 +514,9 @@ namespace MvcTicariOtomasyon.Controllers
                     if (odm.Aracid != null)
                     {
                         var arac1 = c.Araclars.Find(odm.Aracid);
-                        arac1.Aracborc += odm.Tutar;
-                        arac1.Aracalacak += odm.Tutar;
-                        arac1.AracBakiye += odm.Tutar;
+                        arac1.Aracborc -= odm.Tutar;
+                        arac1.Aracalacak -= odm.Tutar;
+                        arac1.AracBakiye -= odm.Tutar;
                         c.SaveChanges();
 
 
@@ -539,9 +541,9 @@ namespace MvcTicariOtomasyon.Controllers
                     if (odm.Cariid != null)
                     {
                         var cari1 = c.Caris.Find(odm.Cariid);
-                        cari1.CariBorc += odm.Tutar;
-                        cari1.CariAlacak += odm.Tutar;
-                        cari1.CariBakiye += odm.Tutar;
+                        cari1.CariBorc -= odm.Tutar;
+                        cari1.CariAlacak -= odm.Tutar;
+                        cari1.CariBakiye -= odm.Tutar;
                         c.SaveChanges();
 
                         CariHareket cariHareket = new CariHareket
@@ -581,6 +583,34 @@ namespace MvcTicariOtomasyon.Controllers
             try
             {
                 var command = c.Odemes.Find(id);
+                var kasa = c.Kasas.Find(command.Kasaid);
+                var geri = command.OdemeTuru == 1 ? -command.Tutar : command.OdemeTuru == 2 ? command.Tutar : 0;
+                if (command.OdemeTuru == 1)
+                {
+                    kasa.Giren += geri;
+                }
+                else
+                {
+                    kasa.Cikan += geri;
+                }
+                kasa.Bakiye += geri;
+                if (command.Aracid != null)
+                {
+                    var arac = c.Araclars.Find(command.Aracid);
+                    arac.Aracborc += geri;
+                    arac.Aracalacak += geri;
+                    arac.AracBakiye += geri;
+                }
+                if (command.Cariid != null)
+                {
+                    var cari = c.Caris.Find(command.Cariid);
+                    cari.CariBorc += geri;
+                    cari.CariAlacak += geri;
+                    cari.CariBakiye += geri;
+                }
+                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Odemeid == command.Odemeid));
+                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.Odemeid == command.Odemeid));
+                c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Odemeid == command.Odemeid));
                 c.Odemes.Remove(command);
                 c.SaveChanges();
                 return RedirectToAction("Index");

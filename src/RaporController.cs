@@ -46,15 +46,15 @@ namespace MvcTicariOtomasyon.Controllers
             // The day comes from the server's local clock, so "today" follows the server's time
             // zone, not the user's.
             DateTime bugun = DateTime.Today; // Bugünün tarihi
-            // Günün başlangıcını (00:00:00) ve bitişini (23:59:59) belirle
+            // Günün başlangıcını (00:00:00) ve bitişini (ertesi günün 00:00:00'ı) belirle
             DateTime baslangicSaat = new DateTime(bugun.Year, bugun.Month, bugun.Day, 0, 0, 0);
-            // Both bounds are compared inclusively, so records stamped exactly at midnight or at
-            // 23:59:59 are included.
-            DateTime bitisSaat = new DateTime(bugun.Year, bugun.Month, bugun.Day, 23, 59, 59);
+            // The start is compared inclusively and the next midnight exclusively, so the whole
+            // last second of the day is included.
+            DateTime bitisSaat = baslangicSaat.AddDays(1);
 
             // Bugünden kasa hareketlerini çeker
             List<KasaHareket> kasaHarekets = c.Kasahareketler
-                .Where(x => x.Tarih >= baslangicSaat && x.Tarih <= bitisSaat)
+                .Where(x => x.Tarih >= baslangicSaat && x.Tarih < bitisSaat)
                 .ToList();
 
             return View(kasaHarekets); // Raporu gösterir

@@ -29,6 +29,8 @@ namespace MvcTicariOtomasyon.Tests
 
             new GelirController().Gelirsil(1);
             Assert.Empty(new Context().Gelirs);
+            Assert.Equal(new[] { 0, 0 }, new[] { Bul<Kasa>(2).Bakiye, Bul<Kasa>(2).Giren });
+            Assert.Empty(new Context().Kasahareketler);
         }
 
         [Fact]
@@ -50,10 +52,12 @@ namespace MvcTicariOtomasyon.Tests
 
             new GiderController().Gidersil(1);
             Assert.Empty(new Context().Giders);
+            Assert.Equal(new[] { 0, 0 }, new[] { Bul<Kasa>(2).Bakiye, Bul<Kasa>(2).Cikan });
+            Assert.Empty(new Context().Kasahareketler);
         }
 
         [Fact]
-        public void Odeme_TahsilatAracVeCariyle_OdemeYalnizKasayla()
+        public void Odeme_TahsilatArtirirOdemeAzaltir_SilGeriAlir()
         {
             Ekle(new Kasa { Kasaadı = "A" });
             Ekle(new Araclar { Aracplaka = "34 AB 1" });
@@ -75,6 +79,11 @@ namespace MvcTicariOtomasyon.Tests
 
             new OdemeController().Odemesil(2);
             Assert.Single(new Context().Odemes);
+            Assert.Equal(new[] { 100, 0 }, new[] { Bul<Kasa>(1).Bakiye, Bul<Kasa>(1).Cikan });
+            Assert.Single(new Context().Kasahareketler);
+
+            new OdemeController().Odeme(new Odeme { OdemeTuru = 2, Tutar = 30, Kasaid = 1, Aracid = 1, Cariid = 1 });
+            Assert.Equal(new[] { 70, 70 }, new[] { Bul<Araclar>(1).AracBakiye, Bul<Cari>(1).CariBakiye });
         }
 
         [Fact]
@@ -94,13 +103,22 @@ namespace MvcTicariOtomasyon.Tests
             Assert.Equal(-50, Bul<Kasa>(2).Bakiye);
             Assert.Equal(0, Bul<Araclar>(1).AracBakiye);
             Assert.Equal(0, Bul<Cari>(1).CariBakiye);
-            Assert.Equal(50, Bul<Cari>(2).CariBakiye);
+            Assert.Equal(-50, Bul<Cari>(2).CariBakiye);
             Assert.Empty(new Context().Arachareketler);
             var ch = new Context().CariHareketler.Single();
             Assert.Equal(new object[] { 2, 50, "Ödeme" }, new object[] { ch.Cariid, ch.Borc, ch.Acıklama });
             var kh = new Context().Kasahareketler.Single();
             Assert.Equal(new object[] { 2, -50, -50 }, new object[] { kh.Kasaid, kh.Cıkan, kh.Bakiye });
             Assert.Null(Bul<Odeme>(1).Aracid);
+
+            new OdemeController().OdemeGuncelle(new Odeme { Odemeid = 1, OdemeTuru = 2, Tutar = 20, Kasaid = 2, Cariid = 1 });
+            Assert.Equal(0, Bul<Cari>(2).CariBakiye);
+            Assert.Equal(1, new Context().CariHareketler.Single().Cariid);
+
+            new OdemeController().Odemesil(1);
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { Bul<Kasa>(2).Bakiye, Bul<Kasa>(2).Cikan, Bul<Cari>(1).CariBakiye });
+            Assert.Empty(new Context().CariHareketler);
+            Assert.Empty(new Context().Kasahareketler);
         }
 
         [Fact]
