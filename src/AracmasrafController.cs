@@ -177,7 +177,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var eskiarac = c.Araclars.Find(masraf.Aracid);
                 eskiarac.Aracborc += masraf.Tutar;
                 eskiarac.AracBakiye += masraf.Tutar;
-                var chs = c.Arachareketler.Where(x => x.Aracid == eskiarac.Aracid).ToList();
+                var chs = c.Arachareketler.Where(x => x.Aracid == eskiarac.Aracid && x.seferid == masraf.Seferid && x.Borc == -masraf.Tutar && x.Acıklama.StartsWith("Araç Masraf")).Take(1).ToList();
                 foreach (var i in chs)
                 {
                     c.Arachareketler.Remove(i);
@@ -260,6 +260,10 @@ namespace MvcTicariOtomasyon.Controllers
             try
             {
                 var masraf = c.Aracmasraf.Find(id);
+                var arac = c.Araclars.Find(masraf.Aracid);
+                arac.Aracborc += masraf.Tutar;
+                arac.AracBakiye += masraf.Tutar;
+                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.Aracid == arac.Aracid && x.seferid == masraf.Seferid && x.Borc == -masraf.Tutar && x.Acıklama.StartsWith("Araç Masraf")).Take(1));
                 c.Aracmasraf.Remove(masraf);
                 c.SaveChanges();
                 return RedirectToAction("Index");

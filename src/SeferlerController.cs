@@ -86,6 +86,7 @@ namespace MvcTicariOtomasyon.Controllers
 
             try
             {
+                var islem = c.Database.BeginTransaction();
                 c.Seferlers.Add(p);
                 c.SaveChanges();
                 Kasa kasa = c.Kasas.Find(p.Kasaid);
@@ -637,11 +638,12 @@ namespace MvcTicariOtomasyon.Controllers
                     }
                 }
 
+                islem.Commit();
                 return RedirectToAction("Index");
             }
             catch (Exception e)
             {
-
+                c.Database.CurrentTransaction?.Rollback();
                 ViewBag.ErrorMessage = e.Message;
                 return View("Error");
             }
@@ -706,7 +708,7 @@ namespace MvcTicariOtomasyon.Controllers
 
             try
             {
-
+                var islem = c.Database.BeginTransaction();
                 var esksfr = c.Seferlers.Find(p.Seferid);
 
 
@@ -1506,12 +1508,12 @@ namespace MvcTicariOtomasyon.Controllers
                     }
                 }
 
-
+                islem.Commit();
                 return RedirectToAction("Index");
             }
             catch (Exception e)
             {
-
+                c.Database.CurrentTransaction?.Rollback();
                 ViewBag.ErrorMessage = e.Message;
                 return View("Error");
             }
@@ -1556,6 +1558,77 @@ namespace MvcTicariOtomasyon.Controllers
             try
             {
                 var aracbul = c.Seferlers.Find(id);
+                Kasa kasa = c.Kasas.Find(aracbul.Kasaid);
+                Araclar araclar = c.Araclars.Find(aracbul.Aracid);
+                Cari cari = c.Caris.Find(aracbul.Cariid);
+                Cari arac = c.Caris.Find(araclar.Cariid);
+                int komisyon = aracbul.Komisyon;
+                if (aracbul.KomisyonluSefer)
+                {
+                    if (aracbul.Carimi)
+                    {
+                        araclar.Aracborc -= komisyon;
+                        araclar.AracBakiye += komisyon;
+                        if (araclar.Aracgrubuid != 1)
+                        {
+                            arac.CariBorc -= komisyon;
+                            arac.CariBakiye += komisyon;
+                        }
+                    }
+                    else if (kasa != null)
+                    {
+                        kasa.Giren -= komisyon;
+                        kasa.Bakiye -= komisyon;
+                    }
+                }
+                else
+                {
+                    araclar.Aracalacak -= aracbul.Nakliyefiyat;
+                    araclar.AracBakiye -= aracbul.Nakliyefiyat;
+                    cari.CariBorc += aracbul.NavlunBedel;
+                    cari.CariAlacak -= aracbul.Alinantutar;
+                    cari.CariBakiye += aracbul.NavlunBedel - aracbul.Alinantutar;
+                    kasa.Giren -= aracbul.Alinantutar;
+                    kasa.Bakiye -= aracbul.Alinantutar;
+                    if (araclar.Aracgrubuid == 1)
+                    {
+                        araclar.Aracborc += komisyon;
+                        araclar.AracBakiye += komisyon;
+                        if (aracbul.Carimi)
+                        {
+                            cari.CariAlacak -= komisyon;
+                            cari.CariBakiye -= komisyon;
+                        }
+                        else
+                        {
+                            kasa.Cikan += komisyon;
+                            kasa.Bakiye += komisyon;
+                        }
+                    }
+                    else
+                    {
+                        araclar.Aracborc += aracbul.Aracaödenentutar;
+                        araclar.AracBakiye += aracbul.Aracaödenentutar;
+                        arac.CariAlacak -= aracbul.Nakliyefiyat;
+                        arac.CariBorc += aracbul.Aracaödenentutar;
+                        arac.CariBakiye -= aracbul.Nakliyefiyat - aracbul.Aracaödenentutar;
+                        if (aracbul.Carimi)
+                        {
+                            araclar.Aracborc += komisyon;
+                            araclar.AracBakiye += komisyon;
+                            arac.CariBorc += komisyon;
+                            arac.CariBakiye += komisyon;
+                        }
+                        else
+                        {
+                            kasa.Giren -= komisyon;
+                            kasa.Bakiye -= komisyon;
+                        }
+                    }
+                }
+                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.seferid == aracbul.Seferid));
+                c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Seferid == aracbul.Seferid));
+                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Seferid == aracbul.Seferid));
                 c.Seferlers.Remove(aracbul);
                 c.SaveChanges();
                 return RedirectToAction("Index");

@@ -45,6 +45,24 @@ namespace MvcTicariOtomasyon.Tests
         {
             Assert.IsType<RedirectToRouteResult>(new SeferlerController().Seferekle(Sefer(komisyonlu, carimi, aracid)));
             Assert.Equal(new[] { kasa, arac, cari, sahibi, aracHareket, cariHareket, kasaHareket }, Durum(aracid));
+
+            Assert.IsType<RedirectToRouteResult>(new SeferlerController().Sefersil(1));
+            Assert.Equal(new int[7], Durum(aracid));
+        }
+
+        [Fact]
+        public void Sefer_KasasizCariliSeferHataVerirHicbirSeyYazmaz()
+        {
+            var kasasiz = Sefer(false, true, 2);
+            kasasiz.Kasaid = 0;
+            Assert.Equal("Error", ((ViewResult)new SeferlerController().Seferekle(kasasiz)).ViewName);
+            Assert.Empty(new Context().Seferlers);
+            Assert.Equal(new int[7], Durum(2));
+
+            new SeferlerController().Seferekle(Sefer(false, true, 2));
+            kasasiz.Seferid = 1;
+            Assert.Equal("Error", ((ViewResult)new SeferlerController().SeferGüncelle(kasasiz)).ViewName);
+            Assert.Equal(new[] { 200, 850, -1000, 850, 3, 4, 1 }, Durum(2));
         }
 
         [Fact]
@@ -89,17 +107,20 @@ namespace MvcTicariOtomasyon.Tests
         public void MasrafDuzenle_EskiToplamiGeriAlipYenisiniYazar()
         {
             new SeferlerController().Seferekle(Sefer(true, false, 1));
+            Ekle(new AracHareket { Aracid = 2, Alacak = 10 });
             new AracmasrafController().Masrafekle(new List<Aracmasraf> { new Aracmasraf { Aracid = 2, Seferid = 1, Masraf = "Yağ", Tutar = 100 } });
 
             Assert.IsType<RedirectToRouteResult>(new AracmasrafController().MasrafDuzenle(new List<Aracmasraf> { new Aracmasraf { Aracmasrafid = 1, Aracid = 2, Seferid = 1, Masraf = "Yağ", Tutar = 80 }, new Aracmasraf { Masraf = "Fren", Tutar = 20 } }));
 
             Assert.Equal("Yağ:80,Fren:20", Bul<Aracmasraf>(1).Masraf);
             Assert.Equal(-100, Bul<Araclar>(2).AracBakiye);
-            Assert.Equal(-100, new Context().Arachareketler.Single().Borc);
+            Assert.Equal(new[] { 10, -100 }, new Context().Arachareketler.Select(x => x.Alacak + x.Borc));
             Assert.Single(Liste<Aracmasraf>(new AracmasrafController().AracMasraf(2)));
 
             new AracmasrafController().Aracmasrafsil(1);
             Assert.Empty(new Context().Aracmasraf);
+            Assert.Equal(0, Bul<Araclar>(2).AracBakiye);
+            Assert.Equal(10, new Context().Arachareketler.Single().Alacak);
         }
 
         [Fact]
