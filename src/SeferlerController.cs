@@ -712,7 +712,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var esksfr = c.Seferlers.Find(p.Seferid);
 
 
-                var sefhrk = c.Arachareketler.Where(x => x.seferid == esksfr.Seferid).ToList();
+                var sefhrk = c.Arachareketler.Where(x => x.seferid == esksfr.Seferid && !x.Acıklama.StartsWith("Araç Masraf")).ToList();
 
 
                 foreach (var item in sefhrk)
@@ -1626,7 +1626,7 @@ namespace MvcTicariOtomasyon.Controllers
                         }
                     }
                 }
-                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.seferid == aracbul.Seferid));
+                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.seferid == aracbul.Seferid && !x.Acıklama.StartsWith("Araç Masraf")));
                 c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Seferid == aracbul.Seferid));
                 c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Seferid == aracbul.Seferid));
                 c.Seferlers.Remove(aracbul);

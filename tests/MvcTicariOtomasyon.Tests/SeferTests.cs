@@ -114,6 +114,9 @@ namespace MvcTicariOtomasyon.Tests
 
             Assert.Equal("Yağ:80,Fren:20", Bul<Aracmasraf>(1).Masraf);
             Assert.Equal(-100, Bul<Araclar>(2).AracBakiye);
+            var sefer = Sefer(true, false, 1);
+            sefer.Seferid = 1;
+            new SeferlerController().SeferGüncelle(sefer);
             Assert.Equal(new[] { 10, -100 }, new Context().Arachareketler.Select(x => x.Alacak + x.Borc));
             Assert.Single(Liste<Aracmasraf>(new AracmasrafController().AracMasraf(2)));
 
