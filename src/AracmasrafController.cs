@@ -177,7 +177,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var eskiarac = c.Araclars.Find(masraf.Aracid);
                 eskiarac.Aracborc += masraf.Tutar;
                 eskiarac.AracBakiye += masraf.Tutar;
-                var chs = c.Arachareketler.Where(x => x.Aracid == eskiarac.Aracid && x.seferid == masraf.Seferid && x.Borc == -masraf.Tutar && x.Acıklama.StartsWith("Araç Masraf")).Take(1).ToList();
+                var chs = MasrafHareketi(masraf).ToList();
                 foreach (var i in chs)
                 {
                     c.Arachareketler.Remove(i);
@@ -263,7 +263,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var arac = c.Araclars.Find(masraf.Aracid);
                 arac.Aracborc += masraf.Tutar;
                 arac.AracBakiye += masraf.Tutar;
-                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.Aracid == arac.Aracid && x.seferid == masraf.Seferid && x.Borc == -masraf.Tutar && x.Acıklama.StartsWith("Araç Masraf")).Take(1));
+                c.Arachareketler.RemoveRange(MasrafHareketi(masraf));
                 c.Aracmasraf.Remove(masraf);
                 c.SaveChanges();
                 return RedirectToAction("Index");
@@ -276,6 +276,12 @@ namespace MvcTicariOtomasyon.Controllers
             }
         }
 
+
+        // The AracHareket row that Masrafekle or MasrafDuzenle wrote for this expense
+        IQueryable<AracHareket> MasrafHareketi(Aracmasraf masraf)
+        {
+            return c.Arachareketler.Where(x => x.Aracid == masraf.Aracid && x.seferid == masraf.Seferid && x.Borc == -masraf.Tutar && x.Acıklama.StartsWith("Araç Masraf")).Take(1);
+        }
 
         protected override void Dispose(bool disposing)
         {
