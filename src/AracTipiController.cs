@@ -33,7 +33,7 @@ namespace MvcTicariOtomasyon.Controllers
         }
 
         [HttpPost]
-        public ActionResult Aractipekle(MvcTicariOtomasyon.Models.Siniflar.AracTipi k)
+        public ActionResult Aractipekle(AracTipi k)
         {
             try
             {
@@ -74,7 +74,7 @@ namespace MvcTicariOtomasyon.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Aractipguncelle(MvcTicariOtomasyon.Models.Siniflar.AracTipi p)
+        public ActionResult Aractipguncelle(AracTipi p)
         {
             try
             {

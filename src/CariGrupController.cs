@@ -29,7 +29,7 @@ namespace MvcTicariOtomasyon.Controllers
         }
 
         [HttpPost]
-        public ActionResult Carigrupekle(MvcTicariOtomasyon.Models.Siniflar.CariGrup k)
+        public ActionResult Carigrupekle(CariGrup k)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace MvcTicariOtomasyon.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Carigrupgüncelle(MvcTicariOtomasyon.Models.Siniflar.CariGrup p)
+        public ActionResult Carigrupgüncelle(CariGrup p)
         {
             try
             {

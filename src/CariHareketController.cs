@@ -18,7 +18,7 @@ namespace MvcTicariOtomasyon.Controllers
         }
 
         [HttpPost]
-        public ActionResult Carihareket(MvcTicariOtomasyon.Models.Siniflar.CariHareket k)
+        public ActionResult Carihareket(CariHareket k)
         {
             try
             {

@@ -66,9 +66,9 @@ namespace MvcTicariOtomasyon.Controllers
                 birimtutar = p.AlinanLt * p.Birimtutar;
                 p.Toplamtutar = (int)birimtutar;
                 p.Yapılankm= p.Sonkm - p.İlkkm;
-                var yapılankm = (int)(p.Sonkm - p.İlkkm);
+                var yapılankm = p.Sonkm - p.İlkkm;
                 var yüzde = p.AlinanLt*100 / p.Yapılankm;
-                p.Yakıtyüzde = (decimal)yüzde;
+                p.Yakıtyüzde = yüzde;
                 c.Depoyakıt.Add(p);
                 c.SaveChanges();
                 var arc=c.Araclars.Find(p.Aracid);
@@ -85,7 +85,7 @@ namespace MvcTicariOtomasyon.Controllers
                         c.SaveChanges();
                     }                  
                     yakıtdepo.KalanLT -= p.AlinanLt;
-                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
                     c.SaveChanges();                   
                 }
                 else
@@ -101,7 +101,7 @@ namespace MvcTicariOtomasyon.Controllers
                         c.SaveChanges();
                     }                  
                     yakıtdepo.KalanLT -= p.AlinanLt;                
-                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
                     c.SaveChanges();
 
                 }
@@ -170,7 +170,7 @@ namespace MvcTicariOtomasyon.Controllers
                 birimtutar = drm.AlinanLt * drm.Birimtutar;
                 drm.Toplamtutar = (int)birimtutar;
                 drm.Yapılankm = drm.Sonkm - drm.İlkkm;
-                var yapılankm = (int)(drm.Sonkm-drm.İlkkm);
+                var yapılankm = drm.Sonkm-drm.İlkkm;
                 if (drm1.Aracgrubuid == 1)
                 {
                 
@@ -184,7 +184,7 @@ namespace MvcTicariOtomasyon.Controllers
                     }
                 
                     drm3.KalanLT += drm.AlinanLt;
-                    drm3.DepoYüzde = (decimal)(drm3.KalanLT * 100 / drm3.DepoLT);
+                    drm3.DepoYüzde = drm3.KalanLT * 100 / drm3.DepoLT;
                     c.SaveChanges();
 
                 }
@@ -203,7 +203,7 @@ namespace MvcTicariOtomasyon.Controllers
                     }
                 
                     drm3.KalanLT += drm.AlinanLt;
-                    drm3.DepoYüzde = (decimal)(drm3.KalanLT * 100 / drm3.DepoLT);
+                    drm3.DepoYüzde = drm3.KalanLT * 100 / drm3.DepoLT;
                     c.SaveChanges();
 
                 }
@@ -221,9 +221,9 @@ namespace MvcTicariOtomasyon.Controllers
                 decimal birim;
                 birim= p.AlinanLt*p.Birimtutar;
                 drm.Toplamtutar = (int)birim;
-                var yüz = (int)(p.Sonkm - p.İlkkm);  
+                var yüz = p.Sonkm - p.İlkkm;  
                 var yüzde = p.AlinanLt*100 / drm.Yapılankm;
-                drm.Yakıtyüzde = (decimal)yüzde;                  
+                drm.Yakıtyüzde = yüzde;                  
                 c.SaveChanges();
                 var arc = c.Araclars.Find(drm.Aracid);
                 var yakıtdepo = c.YakıtDepos.Find(drm.Yakıtdepoid);
@@ -243,7 +243,7 @@ namespace MvcTicariOtomasyon.Controllers
                         c.SaveChanges();
                     }                  
                     yakıtdepo.KalanLT -= drm.AlinanLt;
-                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
                     c.SaveChanges();
                 }
                 else
@@ -260,7 +260,7 @@ namespace MvcTicariOtomasyon.Controllers
                         c.SaveChanges();
                     }                  
                     yakıtdepo.KalanLT -= drm.AlinanLt;                 
-                    yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+                    yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
                     c.SaveChanges();
 
                 }
@@ -299,7 +299,7 @@ namespace MvcTicariOtomasyon.Controllers
                 }
             }
             yakıtdepo.KalanLT += drm.AlinanLt;
-            yakıtdepo.DepoYüzde = (decimal)(yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT);
+            yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
             c.Depoyakıt.Remove(drm);
             c.SaveChanges();
             return RedirectToAction("Index");

@@ -16,7 +16,7 @@ namespace MvcTicariOtomasyon.Controllers
             {
                 int kasasayisi = c.Caris.Count();
                 ViewBag.CariHesapSayisi = kasasayisi;
-                decimal bakiye = (decimal)(c.Kasas.Sum(x => (int?)x.Bakiye) ?? 0);
+                decimal bakiye = c.Kasas.Sum(x => (int?)x.Bakiye) ?? 0;
                 ViewBag.Kasabakiyesi = bakiye;
                 int seferlersayı = c.Seferlers.Count();
                 ViewBag.toplamseferler = seferlersayı;
