@@ -81,7 +81,6 @@ namespace MvcTicariOtomasyon.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult Aracgrupguncelle(AracGrubu p)
         {
-            var araccr = c.AracGrubus.Find(p.AracGrubuid);
             try
             {
                 var cr = c.AracGrubus.Find(p.AracGrubuid);

@@ -84,20 +84,17 @@ namespace MvcTicariOtomasyon.Controllers
                 }
 
                 // Veritabanına kaydet
-                using (Context db = new Context())
+                Aracmasraf masraf = new Aracmasraf
                 {
-                    Aracmasraf masraf = new Aracmasraf
-                    {
-                        Masraf = masraflar,
-                        Tutar = toplamTutar
-                    };
+                    Masraf = masraflar,
+                    Tutar = toplamTutar
+                };
 
-                    masraf.Aracid = expenses[0].Aracid;
-                    masraf.Seferid = expenses[0].Seferid;
-                    masraf.Tarih = DateTime.Now;
-                    c.Aracmasraf.Add(masraf);
-                    c.SaveChanges();
-                }
+                masraf.Aracid = expenses[0].Aracid;
+                masraf.Seferid = expenses[0].Seferid;
+                masraf.Tarih = DateTime.Now;
+                c.Aracmasraf.Add(masraf);
+                c.SaveChanges();
 
                 var arac = c.Araclars.Find(expenses[0].Aracid);
                 var sefer = c.Seferlers.Find(expenses[0].Seferid);

@@ -62,13 +62,9 @@ namespace MvcTicariOtomasyon.Controllers
         {
             try
             {
-                decimal birimtutar;
-                birimtutar = p.AlinanLt * p.Birimtutar;
-                p.Toplamtutar = (int)birimtutar;
+                p.Toplamtutar = (int)(p.AlinanLt * p.Birimtutar);
                 p.Yapılankm= p.Sonkm - p.İlkkm;
-                var yapılankm = p.Sonkm - p.İlkkm;
-                var yüzde = p.AlinanLt*100 / p.Yapılankm;
-                p.Yakıtyüzde = yüzde;
+                p.Yakıtyüzde = p.AlinanLt*100 / p.Yapılankm;
                 c.Depoyakıt.Add(p);
                 c.SaveChanges();
                 var arc=c.Araclars.Find(p.Aracid);
@@ -76,7 +72,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var cari = c.Caris.Find(arc.Cariid);
                 if(arc.Aracgrubuid == 1)
                 {                   
-                    arc.Km += yapılankm;
+                    arc.Km += p.Yapılankm;
                     c.SaveChanges();
                     if (p.Arackart == true)
                     {
@@ -90,7 +86,7 @@ namespace MvcTicariOtomasyon.Controllers
                 }
                 else
                 {
-                    arc.Km += yapılankm;
+                    arc.Km += p.Yapılankm;
                     if(p.Arackart==true)
                     {
                         arc.Aracborc -= p.Toplamtutar;
@@ -166,15 +162,12 @@ namespace MvcTicariOtomasyon.Controllers
                 var drm1 = c.Araclars.Find(drm.Aracid);
                 var drm2 = c.Caris.Find(drm1.Cariid);
                 var drm3 = c.YakıtDepos.Find(drm.Yakıtdepoid);
-                decimal birimtutar;
-                birimtutar = drm.AlinanLt * drm.Birimtutar;
-                drm.Toplamtutar = (int)birimtutar;
+                drm.Toplamtutar = (int)(drm.AlinanLt * drm.Birimtutar);
                 drm.Yapılankm = drm.Sonkm - drm.İlkkm;
-                var yapılankm = drm.Sonkm-drm.İlkkm;
                 if (drm1.Aracgrubuid == 1)
                 {
                 
-                    drm1.Km -= yapılankm;
+                    drm1.Km -= drm.Yapılankm;
                     c.SaveChanges();
                     if (drm.Arackart == true)
                     {
@@ -191,7 +184,7 @@ namespace MvcTicariOtomasyon.Controllers
                 else
                 {
                    
-                    drm1.Km -= yapılankm;
+                    drm1.Km -= drm.Yapılankm;
                     if (drm.Arackart == true)
                     {
                         drm1.Aracborc += drm.Toplamtutar;
@@ -218,12 +211,8 @@ namespace MvcTicariOtomasyon.Controllers
                 drm.Soforid = p.Soforid;
                 drm.Arackart = p.Arackart;
                 drm.Yapılankm=p.Sonkm-p.İlkkm;
-                decimal birim;
-                birim= p.AlinanLt*p.Birimtutar;
-                drm.Toplamtutar = (int)birim;
-                var yüz = p.Sonkm - p.İlkkm;  
-                var yüzde = p.AlinanLt*100 / drm.Yapılankm;
-                drm.Yakıtyüzde = yüzde;                  
+                drm.Toplamtutar = (int)(p.AlinanLt*p.Birimtutar);
+                drm.Yakıtyüzde = p.AlinanLt*100 / drm.Yapılankm;
                 c.SaveChanges();
                 var arc = c.Araclars.Find(drm.Aracid);
                 var yakıtdepo = c.YakıtDepos.Find(drm.Yakıtdepoid);
@@ -234,7 +223,7 @@ namespace MvcTicariOtomasyon.Controllers
                 if (arc.Aracgrubuid == 1)
                 {                   
 
-                    arc.Km += yüz;
+                    arc.Km += drm.Yapılankm;
                     c.SaveChanges();
                     if (drm.Arackart == true)
                     {
@@ -249,7 +238,7 @@ namespace MvcTicariOtomasyon.Controllers
                 else
                 {                   
 
-                    arc.Km += yüz;
+                    arc.Km += drm.Yapılankm;
                     if (drm.Arackart == true)
                     {
                         arc.Aracborc -= drm.Toplamtutar;

@@ -63,14 +63,12 @@ namespace MvcTicariOtomasyon.Controllers
                 c.DepoyaYakits.Add(p);
                 c.SaveChanges();
 
-                int pop = p.AlınanLT * p.BirimFiyat;
-                int depoy = ((p.AlınanLT) * 100) / (p.YakıtDepo.DepoLT);
                 if (p.Firmaisle)
                 {
 
-                    firma.CariBorc -= pop;
+                    firma.CariBorc -= p.ToplamFiyat;
                     firma.CariAlacak += p.OdenenFiyat;
-                    firma.CariBakiye -= pop - p.OdenenFiyat;
+                    firma.CariBakiye -= p.ToplamFiyat - p.OdenenFiyat;
                     depok.KalanLT += p.AlınanLT;
                     depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
                     kasan.Bakiye -= p.OdenenFiyat;
@@ -170,13 +168,12 @@ namespace MvcTicariOtomasyon.Controllers
                 depok = c.YakıtDepos.Find(depoyayakit.YakıtDepoid);
                 kasan = c.Kasas.Find(depoyayakit.Kasaid);
 
-                var pop = updatedData.AlınanLT * updatedData.BirimFiyat;
-                depoyayakit.ToplamFiyat = pop;
+                depoyayakit.ToplamFiyat = updatedData.AlınanLT * updatedData.BirimFiyat;
                 if (depoyayakit.Firmaisle)
                 {
-                    fir.CariBorc -= pop;
+                    fir.CariBorc -= depoyayakit.ToplamFiyat;
                     fir.CariAlacak += depoyayakit.OdenenFiyat;
-                    fir.CariBakiye -= pop - depoyayakit.OdenenFiyat;
+                    fir.CariBakiye -= depoyayakit.ToplamFiyat - depoyayakit.OdenenFiyat;
                     depok.KalanLT += depoyayakit.AlınanLT;
                     depok.DepoYüzde = ((depok.KalanLT) * 100) / (depok.DepoLT);
                     kasan.Bakiye -= depoyayakit.OdenenFiyat;

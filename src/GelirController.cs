@@ -39,7 +39,6 @@ namespace MvcTicariOtomasyon.Controllers
                 c.Gelirs.Add(p);
                 c.SaveChanges();
                 var birkasa = c.Kasas.Find(p.kasaid);
-                var k = p.kasaid;
                 birkasa.Giren += p.Tutar;
                 birkasa.Bakiye += p.Tutar;
                 c.SaveChanges();
@@ -92,7 +91,6 @@ namespace MvcTicariOtomasyon.Controllers
                 {
                     c.Kasahareketler.Remove(item);
                 }
-                var k = glr.kasaid;
                 birkasa.Giren -= glr.Tutar;
                 birkasa.Bakiye -= glr.Tutar;
                 c.SaveChanges();
@@ -103,7 +101,6 @@ namespace MvcTicariOtomasyon.Controllers
                 c.SaveChanges();
 
                 var hesap = c.Kasas.Find(glr.kasaid);
-                var Fm = glr.kasaid;
                 hesap.Giren += glr.Tutar;
                 hesap.Bakiye += glr.Tutar;
                 c.SaveChanges();

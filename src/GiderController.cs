@@ -42,7 +42,6 @@ namespace MvcTicariOtomasyon.Controllers
                 c.Giders.Add(p);
                 c.SaveChanges();
                 var hesap = c.Kasas.Find(p.kasaid);
-                var Fm = p.kasaid;
                 hesap.Cikan -= p.Tutar;
                 hesap.Bakiye -= p.Tutar;
                 c.SaveChanges();
@@ -104,7 +103,6 @@ namespace MvcTicariOtomasyon.Controllers
 
                 c.SaveChanges();
 
-                var k = grd.kasaid;
                 hesap.Cikan += grd.Tutar;
                 hesap.Bakiye += grd.Tutar;
                 c.SaveChanges();
@@ -115,7 +113,6 @@ namespace MvcTicariOtomasyon.Controllers
 
                 //yeni kasa
                 var buy = c.Kasas.Find(grd.kasaid);
-                var Fm = grd.kasaid;
                 //Parayı yeni kasadan çıkart
                 buy.Cikan -= grd.Tutar;
                 buy.Bakiye -= grd.Tutar;

@@ -93,14 +93,11 @@ namespace MvcTicariOtomasyon.Controllers
             {
 
                
-                decimal topalamtutar = p.AlinanLt * p.Birimtutar;
-                p.Toplamtutar = (int)topalamtutar;
+                p.Toplamtutar = (int)(p.AlinanLt * p.Birimtutar);
 
                 p.Yapılankm = p.Sonkm - p.İlkkm;
 
-                int km = p.Sonkm - p.İlkkm;
-                int yüzde = p.AlinanLt * 100 / p.Yapılankm;     //yakıt hesabı bu sabah otomobilin 100 km de kaç lt yakıt içtiğini hesaplıyacağız
-                p.Yakıtyüzde = yüzde;
+                p.Yakıtyüzde = p.AlinanLt * 100 / p.Yapılankm;     //yakıt hesabı bu sabah otomobilin 100 km de kaç lt yakıt içtiğini hesaplıyacağız
 
 
 
@@ -113,7 +110,7 @@ namespace MvcTicariOtomasyon.Controllers
                 var kasa = c.Kasas.Find(p.Kasaid);
                 if (arac.Aracgrubuid == 1) //otomobil
                 {
-                    arac.Km += km; //km arttı 
+                    arac.Km += p.Yapılankm; //km arttı 
 
                     if (p.Arackart == true)
                     {
@@ -133,7 +130,7 @@ namespace MvcTicariOtomasyon.Controllers
                 }
                 else
                 {
-                    arac.Km += km; //km arttı 
+                    arac.Km += p.Yapılankm; //km arttı 
 
                     if (p.Arackart == true)
                     {
@@ -287,18 +284,13 @@ namespace MvcTicariOtomasyon.Controllers
 
                 //iade giriyoruz bilgileri bunun için toollqarını azatırptmaya çalıştık
 
-                var arcgrp = c.Araclars.Find(yak.Aracid);
-                var arcgrp1 = arcgrp.Aracgrubuid;
-
-                decimal topalamtutar = yak.AlinanLt * yak.Birimtutar;
-                yak.Toplamtutar = (int)topalamtutar;
+                yak.Toplamtutar = (int)(yak.AlinanLt * yak.Birimtutar);
 
                 yak.Yapılankm = yak.Sonkm - yak.İlkkm;
 
-                int km = yak.Sonkm - yak.İlkkm;
-                if (arcgrp1 == 1) //otomobil
+                if (arac.Aracgrubuid == 1) //otomobil
                 {
-                    arac.Km -= km;
+                    arac.Km -= yak.Yapılankm;
 
                     if (yak.Arackart == true)
                     {
@@ -321,7 +313,7 @@ namespace MvcTicariOtomasyon.Controllers
                 }
                 else
                 {
-                    arac.Km -= km;
+                    arac.Km -= yak.Yapılankm;
 
                     if (yak.Arackart == true)
                     {
@@ -361,7 +353,6 @@ namespace MvcTicariOtomasyon.Controllers
                 yak.Odenentutar = p.Odenentutar;
                 yak.Tarih = p.Tarih;
                 yak.Güzergahid = p.Güzergahid;
-                yak.Tarih = p.Tarih;
                 c.SaveChanges();
 
                 var arac1 = c.Araclars.Find(yak.Aracid);
@@ -369,20 +360,16 @@ namespace MvcTicariOtomasyon.Controllers
                 var cari4 = c.Caris.Find(arac1.Cariid);
                 var kasa1 = c.Kasas.Find(yak.Kasaid);
 
-                decimal topalamtutar1 = yak.AlinanLt * yak.Birimtutar;
-                yak.Toplamtutar = (int)topalamtutar1;
+                yak.Toplamtutar = (int)(yak.AlinanLt * yak.Birimtutar);
 
                 yak.Yapılankm = yak.Sonkm - yak.İlkkm;
 
-                int km1 = yak.Sonkm - yak.İlkkm;
-
-                int yüzde = yak.AlinanLt * 100 / yak.Yapılankm;
-                yak.Yakıtyüzde = yüzde;
+                yak.Yakıtyüzde = yak.AlinanLt * 100 / yak.Yapılankm;
 
 
                 if (arac1.Aracgrubuid == 1) //otomobil
                 {
-                    arac1.Km += km1; //km arttı 
+                    arac1.Km += yak.Yapılankm; //km arttı 
 
                     if (yak.Arackart == true)
                     {
@@ -406,7 +393,7 @@ namespace MvcTicariOtomasyon.Controllers
                 }
                 else
                 {
-                    arac1.Km += km1; //km arttı 
+                    arac1.Km += yak.Yapılankm; //km arttı 
 
                     if (yak.Arackart == true)
                     {
