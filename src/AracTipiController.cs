@@ -78,8 +78,8 @@ namespace MvcTicariOtomasyon.Controllers
         {
             try
             {
-                var aracip = c.AracTipis.Find(p.Aractipiid);
-                aracip.Aractipiname = p.Aractipiname;
+                var aractip = c.AracTipis.Find(p.Aractipiid);
+                aractip.Aractipiname = p.Aractipiname;
                 c.SaveChanges();
                 return RedirectToAction("Index");
             }

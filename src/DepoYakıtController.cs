@@ -158,64 +158,64 @@ namespace MvcTicariOtomasyon.Controllers
             try
             {
                 var islem = c.Database.BeginTransaction();
-                var drm = c.Depoyakıt.Find(p.Depoyakıtid);
-                var drm1 = c.Araclars.Find(drm.Aracid);
-                var drm2 = c.Caris.Find(drm1.Cariid);
-                var drm3 = c.YakıtDepos.Find(drm.Yakıtdepoid);
-                drm.Toplamtutar = (int)(drm.AlinanLt * drm.Birimtutar);
-                drm.Yapılankm = drm.Sonkm - drm.İlkkm;
-                if (drm1.Aracgrubuid == 1)
+                var yakit = c.Depoyakıt.Find(p.Depoyakıtid);
+                var eskiarac = c.Araclars.Find(yakit.Aracid);
+                var eskicari = c.Caris.Find(eskiarac.Cariid);
+                var eskidepo = c.YakıtDepos.Find(yakit.Yakıtdepoid);
+                yakit.Toplamtutar = (int)(yakit.AlinanLt * yakit.Birimtutar);
+                yakit.Yapılankm = yakit.Sonkm - yakit.İlkkm;
+                if (eskiarac.Aracgrubuid == 1)
                 {
                 
-                    drm1.Km -= drm.Yapılankm;
+                    eskiarac.Km -= yakit.Yapılankm;
                     c.SaveChanges();
-                    if (drm.Arackart == true)
+                    if (yakit.Arackart == true)
                     {
-                        drm1.Aracborc += drm.Toplamtutar;
-                        drm1.AracBakiye += drm.Toplamtutar;
+                        eskiarac.Aracborc += yakit.Toplamtutar;
+                        eskiarac.AracBakiye += yakit.Toplamtutar;
                         c.SaveChanges();
                     }
                 
-                    drm3.KalanLT += drm.AlinanLt;
-                    drm3.DepoYüzde = drm3.KalanLT * 100 / drm3.DepoLT;
+                    eskidepo.KalanLT += yakit.AlinanLt;
+                    eskidepo.DepoYüzde = eskidepo.KalanLT * 100 / eskidepo.DepoLT;
                     c.SaveChanges();
 
                 }
                 else
                 {
                    
-                    drm1.Km -= drm.Yapılankm;
-                    if (drm.Arackart == true)
+                    eskiarac.Km -= yakit.Yapılankm;
+                    if (yakit.Arackart == true)
                     {
-                        drm1.Aracborc += drm.Toplamtutar;
-                        drm1.AracBakiye += drm.Toplamtutar;
+                        eskiarac.Aracborc += yakit.Toplamtutar;
+                        eskiarac.AracBakiye += yakit.Toplamtutar;
                         c.SaveChanges();
-                        drm2.CariBorc += drm.Toplamtutar;
-                        drm2.CariBakiye += drm.Toplamtutar;
+                        eskicari.CariBorc += yakit.Toplamtutar;
+                        eskicari.CariBakiye += yakit.Toplamtutar;
                         c.SaveChanges();
                     }
                 
-                    drm3.KalanLT += drm.AlinanLt;
-                    drm3.DepoYüzde = drm3.KalanLT * 100 / drm3.DepoLT;
+                    eskidepo.KalanLT += yakit.AlinanLt;
+                    eskidepo.DepoYüzde = eskidepo.KalanLT * 100 / eskidepo.DepoLT;
                     c.SaveChanges();
 
                 }
                
-                drm.AlinanLt = p.AlinanLt;               
-                drm.Birimtutar = p.Birimtutar;               
-                drm.İlkkm = p.İlkkm;                
-                drm.Sonkm = p.Sonkm;    
-                drm.Tarih = p.Tarih;                         
-                drm.Yakıtdepoid = p.Yakıtdepoid;
-                drm.Aracid=p.Aracid;
-                drm.Soforid = p.Soforid;
-                drm.Arackart = p.Arackart;
-                drm.Yapılankm=p.Sonkm-p.İlkkm;
-                drm.Toplamtutar = (int)(p.AlinanLt*p.Birimtutar);
-                drm.Yakıtyüzde = p.AlinanLt*100 / drm.Yapılankm;
+                yakit.AlinanLt = p.AlinanLt;               
+                yakit.Birimtutar = p.Birimtutar;               
+                yakit.İlkkm = p.İlkkm;                
+                yakit.Sonkm = p.Sonkm;    
+                yakit.Tarih = p.Tarih;                         
+                yakit.Yakıtdepoid = p.Yakıtdepoid;
+                yakit.Aracid=p.Aracid;
+                yakit.Soforid = p.Soforid;
+                yakit.Arackart = p.Arackart;
+                yakit.Yapılankm=p.Sonkm-p.İlkkm;
+                yakit.Toplamtutar = (int)(p.AlinanLt*p.Birimtutar);
+                yakit.Yakıtyüzde = p.AlinanLt*100 / yakit.Yapılankm;
                 c.SaveChanges();
-                var arc = c.Araclars.Find(drm.Aracid);
-                var yakıtdepo = c.YakıtDepos.Find(drm.Yakıtdepoid);
+                var arc = c.Araclars.Find(yakit.Aracid);
+                var yakıtdepo = c.YakıtDepos.Find(yakit.Yakıtdepoid);
                 var cari = c.Caris.Find(arc.Cariid);             
                 c.SaveChanges();
 
@@ -223,32 +223,32 @@ namespace MvcTicariOtomasyon.Controllers
                 if (arc.Aracgrubuid == 1)
                 {                   
 
-                    arc.Km += drm.Yapılankm;
+                    arc.Km += yakit.Yapılankm;
                     c.SaveChanges();
-                    if (drm.Arackart == true)
+                    if (yakit.Arackart == true)
                     {
-                        arc.Aracborc -= drm.Toplamtutar;
-                        arc.AracBakiye -= drm.Toplamtutar;
+                        arc.Aracborc -= yakit.Toplamtutar;
+                        arc.AracBakiye -= yakit.Toplamtutar;
                         c.SaveChanges();
                     }                  
-                    yakıtdepo.KalanLT -= drm.AlinanLt;
+                    yakıtdepo.KalanLT -= yakit.AlinanLt;
                     yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
                     c.SaveChanges();
                 }
                 else
                 {                   
 
-                    arc.Km += drm.Yapılankm;
-                    if (drm.Arackart == true)
+                    arc.Km += yakit.Yapılankm;
+                    if (yakit.Arackart == true)
                     {
-                        arc.Aracborc -= drm.Toplamtutar;
-                        arc.AracBakiye -= drm.Toplamtutar;
+                        arc.Aracborc -= yakit.Toplamtutar;
+                        arc.AracBakiye -= yakit.Toplamtutar;
                         c.SaveChanges();
-                        cari.CariBorc -= drm.Toplamtutar;
-                        cari.CariBakiye -= drm.Toplamtutar;
+                        cari.CariBorc -= yakit.Toplamtutar;
+                        cari.CariBakiye -= yakit.Toplamtutar;
                         c.SaveChanges();
                     }                  
-                    yakıtdepo.KalanLT -= drm.AlinanLt;                 
+                    yakıtdepo.KalanLT -= yakit.AlinanLt;                 
                     yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
                     c.SaveChanges();
 
@@ -268,28 +268,28 @@ namespace MvcTicariOtomasyon.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult Yakıtsil(int id)
         {
-            var drm=c.Depoyakıt.Find(id);
-            if (drm == null)
+            var yakit=c.Depoyakıt.Find(id);
+            if (yakit == null)
             {
                 return HttpNotFound();
             }
-            var arc = c.Araclars.Find(drm.Aracid);
-            var yakıtdepo = c.YakıtDepos.Find(drm.Yakıtdepoid);
-            arc.Km -= drm.Yapılankm;
-            if (drm.Arackart == true)
+            var arc = c.Araclars.Find(yakit.Aracid);
+            var yakıtdepo = c.YakıtDepos.Find(yakit.Yakıtdepoid);
+            arc.Km -= yakit.Yapılankm;
+            if (yakit.Arackart == true)
             {
-                arc.Aracborc += drm.Toplamtutar;
-                arc.AracBakiye += drm.Toplamtutar;
+                arc.Aracborc += yakit.Toplamtutar;
+                arc.AracBakiye += yakit.Toplamtutar;
                 if (arc.Aracgrubuid != 1)
                 {
                     var cari = c.Caris.Find(arc.Cariid);
-                    cari.CariBorc += drm.Toplamtutar;
-                    cari.CariBakiye += drm.Toplamtutar;
+                    cari.CariBorc += yakit.Toplamtutar;
+                    cari.CariBakiye += yakit.Toplamtutar;
                 }
             }
-            yakıtdepo.KalanLT += drm.AlinanLt;
+            yakıtdepo.KalanLT += yakit.AlinanLt;
             yakıtdepo.DepoYüzde = yakıtdepo.KalanLT * 100 / yakıtdepo.DepoLT;
-            c.Depoyakıt.Remove(drm);
+            c.Depoyakıt.Remove(yakit);
             c.SaveChanges();
             return RedirectToAction("Index");
         }

@@ -131,13 +131,13 @@ namespace MvcTicariOtomasyon.Controllers
                 var depok = c.YakıtDepos.Find(depoyayakit.YakıtDepoid);
                 var kasan = c.Kasas.Find(depoyayakit.Kasaid);
 
-                var pop1 = depoyayakit.AlınanLT * depoyayakit.BirimFiyat;
+                var eskiToplamFiyat = depoyayakit.AlınanLT * depoyayakit.BirimFiyat;
 
                 if (depoyayakit.Firmaisle)
                 {
-                    fir.CariBorc += pop1;
+                    fir.CariBorc += eskiToplamFiyat;
                     fir.CariAlacak -= depoyayakit.OdenenFiyat;
-                    fir.CariBakiye += pop1 - depoyayakit.OdenenFiyat;
+                    fir.CariBakiye += eskiToplamFiyat - depoyayakit.OdenenFiyat;
                     depok.KalanLT -= depoyayakit.AlınanLT;
    
                     kasan.Bakiye += depoyayakit.OdenenFiyat;

@@ -86,8 +86,8 @@ namespace MvcTicariOtomasyon.Controllers
             {
                 var glr = c.Gelirs.Find(p.Gelirid);
                 var birkasa = c.Kasas.Find(glr.kasaid);
-                var ssfr = c.Kasahareketler.Where(x => x.gelirid == glr.Gelirid).ToList();
-                foreach (var item in ssfr)
+                var hareketler = c.Kasahareketler.Where(x => x.gelirid == glr.Gelirid).ToList();
+                foreach (var item in hareketler)
                 {
                     c.Kasahareketler.Remove(item);
                 }

@@ -95,8 +95,8 @@ namespace MvcTicariOtomasyon.Controllers
                 //parayı eski kasadan düşürmek için kasayı bul
                 var hesap = c.Kasas.Find(grd.kasaid);
 
-                var ssfr = c.Kasahareketler.Where(x => x.giderid == grd.Giderid).ToList();
-                foreach (var item in ssfr)
+                var hareketler = c.Kasahareketler.Where(x => x.giderid == grd.Giderid).ToList();
+                foreach (var item in hareketler)
                 {
                     c.Kasahareketler.Remove(item);
                 }
@@ -112,10 +112,10 @@ namespace MvcTicariOtomasyon.Controllers
                 c.SaveChanges();
 
                 //yeni kasa
-                var buy = c.Kasas.Find(grd.kasaid);
+                var yenikasa = c.Kasas.Find(grd.kasaid);
                 //Parayı yeni kasadan çıkart
-                buy.Cikan -= grd.Tutar;
-                buy.Bakiye -= grd.Tutar;
+                yenikasa.Cikan -= grd.Tutar;
+                yenikasa.Bakiye -= grd.Tutar;
                 c.SaveChanges();
 
                 KasaHareket kh = new KasaHareket()
@@ -124,7 +124,7 @@ namespace MvcTicariOtomasyon.Controllers
                     Tarih = DateTime.Now,
                     Cıkan = -grd.Tutar,
                     Giren = 0,
-                    Bakiye = buy.Bakiye,
+                    Bakiye = yenikasa.Bakiye,
                     Acıklama = grd.GiderAciklama + " Gideri",
                     Seferid = 0,
                     giderid = p.Giderid,

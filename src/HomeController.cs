@@ -14,8 +14,8 @@ namespace MvcTicariOtomasyon.Controllers
         {
             try
             {
-                int kasasayisi = c.Caris.Count();
-                ViewBag.CariHesapSayisi = kasasayisi;
+                int carisayisi = c.Caris.Count();
+                ViewBag.CariHesapSayisi = carisayisi;
                 decimal bakiye = c.Kasas.Sum(x => (int?)x.Bakiye) ?? 0;
                 ViewBag.Kasabakiyesi = bakiye;
                 int seferlersayı = c.Seferlers.Count();

@@ -304,8 +304,8 @@ namespace MvcTicariOtomasyon.Controllers
                                                    Value = x.Kasaid.ToString()
                                                }).ToList();
             ViewBag.dgr3 = degerlerr3;
-            var command = c.Odemes.Find(id);
-            return View("Odemegetir", command);
+            var odeme = c.Odemes.Find(id);
+            return View("Odemegetir", odeme);
 
         }
 
@@ -582,10 +582,10 @@ namespace MvcTicariOtomasyon.Controllers
         {
             try
             {
-                var command = c.Odemes.Find(id);
-                var kasa = c.Kasas.Find(command.Kasaid);
-                var geri = command.OdemeTuru == 1 ? -command.Tutar : command.OdemeTuru == 2 ? command.Tutar : 0;
-                if (command.OdemeTuru == 1)
+                var odeme = c.Odemes.Find(id);
+                var kasa = c.Kasas.Find(odeme.Kasaid);
+                var geri = odeme.OdemeTuru == 1 ? -odeme.Tutar : odeme.OdemeTuru == 2 ? odeme.Tutar : 0;
+                if (odeme.OdemeTuru == 1)
                 {
                     kasa.Giren += geri;
                 }
@@ -594,24 +594,24 @@ namespace MvcTicariOtomasyon.Controllers
                     kasa.Cikan += geri;
                 }
                 kasa.Bakiye += geri;
-                if (command.Aracid != null)
+                if (odeme.Aracid != null)
                 {
-                    var arac = c.Araclars.Find(command.Aracid);
+                    var arac = c.Araclars.Find(odeme.Aracid);
                     arac.Aracborc += geri;
                     arac.Aracalacak += geri;
                     arac.AracBakiye += geri;
                 }
-                if (command.Cariid != null)
+                if (odeme.Cariid != null)
                 {
-                    var cari = c.Caris.Find(command.Cariid);
+                    var cari = c.Caris.Find(odeme.Cariid);
                     cari.CariBorc += geri;
                     cari.CariAlacak += geri;
                     cari.CariBakiye += geri;
                 }
-                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Odemeid == command.Odemeid));
-                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.Odemeid == command.Odemeid));
-                c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Odemeid == command.Odemeid));
-                c.Odemes.Remove(command);
+                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Odemeid == odeme.Odemeid));
+                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.Odemeid == odeme.Odemeid));
+                c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Odemeid == odeme.Odemeid));
+                c.Odemes.Remove(odeme);
                 c.SaveChanges();
                 return RedirectToAction("Index");
             }

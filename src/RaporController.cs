@@ -34,10 +34,10 @@ namespace MvcTicariOtomasyon.Controllers
         public ActionResult Alacaklılar()
         {
             // Sadece bakiyesi pozitif (artı) olan carileri getirir
-            List<Cari> borclular = c.Caris.Where(x => x.CariBakiye > 0).ToList();
+            List<Cari> alacaklilar = c.Caris.Where(x => x.CariBakiye > 0).ToList();
             // Accounts with a balance of exactly zero appear in neither this list nor the debtors
             // list.
-            return View(borclular);
+            return View(alacaklilar);
         }
 
         // Günlük kasa hareketlerini listeler

@@ -93,7 +93,7 @@ namespace MvcTicariOtomasyon.Controllers
                 Araclar araclar = c.Araclars.Find(p.Aracid);
                 int aracgrup = araclar.Aracgrubuid;
                 Cari cari = c.Caris.Find(p.Cariid);
-                Cari arac = c.Caris.Find(araclar.Cariid);
+                Cari araccari = c.Caris.Find(araclar.Cariid);
                 Guzergah guzergah = c.Guzergahs.Find(p.Güzergahid);
                 Cari nakliyeci = c.Caris.Find(p.Nakliyeciid);
 
@@ -131,15 +131,15 @@ namespace MvcTicariOtomasyon.Controllers
                             };
                             c.Arachareketler.Add(hareket);
 
-                            arac.CariBorc += komisyon;
-                            arac.CariBakiye -= komisyon;
+                            araccari.CariBorc += komisyon;
+                            araccari.CariBakiye -= komisyon;
                             CariHareket cariHareket = new CariHareket
                             {
-                                Cariid = arac.Cariid,
+                                Cariid = araccari.Cariid,
                                 Tarih = DateTime.Now,
                                 Borc = 0,
                                 Alacak = p.Komisyon,
-                                Bakiye = arac.CariBakiye,
+                                Bakiye = araccari.CariBakiye,
                                 Acıklama = "Komisyon",
                                 Seferid = p.Seferid,
                             };
@@ -422,49 +422,49 @@ namespace MvcTicariOtomasyon.Controllers
                                 };
                                 c.Arachareketler.Add(arachareket);
                             }
-                            arac.CariAlacak += p.Nakliyefiyat;
-                            arac.CariBakiye += p.Nakliyefiyat;
+                            araccari.CariAlacak += p.Nakliyefiyat;
+                            araccari.CariBakiye += p.Nakliyefiyat;
                             if (p.Nakliyefiyat > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = arac.Cariid,
+                                    Cariid = araccari.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = 0,
                                     Alacak = p.Nakliyefiyat,
-                                    Bakiye = arac.CariBakiye,
+                                    Bakiye = araccari.CariBakiye,
                                     Acıklama = "Nakliye Alacak",
                                     Seferid = p.Seferid,
                                 };
                                 c.CariHareketler.Add(carihareket);
                             }
-                            arac.CariBorc -= p.Aracaödenentutar;
-                            arac.CariBakiye -= p.Aracaödenentutar;
+                            araccari.CariBorc -= p.Aracaödenentutar;
+                            araccari.CariBakiye -= p.Aracaödenentutar;
                             if (p.Aracaödenentutar > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = arac.Cariid,
+                                    Cariid = araccari.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = -p.Aracaödenentutar,
                                     Alacak = 0,
-                                    Bakiye = arac.CariBakiye,
+                                    Bakiye = araccari.CariBakiye,
                                     Acıklama = "Araca ödenen tutar ",
                                     Seferid = p.Seferid,
                                 };
                                 c.CariHareketler.Add(carihareket);
                             }
-                            arac.CariBorc -= p.Komisyon;
-                            arac.CariBakiye -= p.Komisyon;
+                            araccari.CariBorc -= p.Komisyon;
+                            araccari.CariBakiye -= p.Komisyon;
                             if (p.Komisyon > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = arac.Cariid,
+                                    Cariid = araccari.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = -p.Komisyon,
                                     Alacak = 0,
-                                    Bakiye = arac.CariBakiye,
+                                    Bakiye = araccari.CariBakiye,
                                     Acıklama = "Komisyon",
                                     Seferid = p.Seferid
                                 };
@@ -547,33 +547,33 @@ namespace MvcTicariOtomasyon.Controllers
                                 };
                                 c.Arachareketler.Add(arachareket);
                             }
-                            arac.CariAlacak += p.Nakliyefiyat;
-                            arac.CariBakiye += p.Nakliyefiyat;
+                            araccari.CariAlacak += p.Nakliyefiyat;
+                            araccari.CariBakiye += p.Nakliyefiyat;
                             if (p.Nakliyefiyat > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = arac.Cariid,
+                                    Cariid = araccari.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = 0,
                                     Alacak = p.Nakliyefiyat,
-                                    Bakiye = arac.CariBakiye,
+                                    Bakiye = araccari.CariBakiye,
                                     Acıklama = "Nakliye",
                                     Seferid = p.Seferid
                                 };
                                 c.CariHareketler.Add(carihareket);
                             }
-                            arac.CariBorc -= p.Aracaödenentutar;
-                            arac.CariBakiye -= p.Aracaödenentutar;
+                            araccari.CariBorc -= p.Aracaödenentutar;
+                            araccari.CariBakiye -= p.Aracaödenentutar;
                             if (p.Aracaödenentutar > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = arac.Cariid,
+                                    Cariid = araccari.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = -p.Aracaödenentutar,
                                     Alacak = 0,
-                                    Bakiye = arac.CariBakiye,
+                                    Bakiye = araccari.CariBakiye,
                                     Acıklama = "Araca ödenen tutar",
                                     Seferid = p.Seferid
                                 };
@@ -740,7 +740,7 @@ namespace MvcTicariOtomasyon.Controllers
                 Araclar araclar = c.Araclars.Find(esksfr.Aracid);
                 int aracgrup = araclar.Aracgrubuid;
                 Cari cari = c.Caris.Find(esksfr.Cariid);
-                Cari arac = c.Caris.Find(araclar.Cariid);
+                Cari araccari = c.Caris.Find(araclar.Cariid);
                 Guzergah guzergah = c.Guzergahs.Find(esksfr.Güzergahid);
                 Cari nakliyeci = c.Caris.Find(esksfr.Nakliyeciid);
 
@@ -765,8 +765,8 @@ namespace MvcTicariOtomasyon.Controllers
                             araclar.AracBakiye += komisyon;
 
 
-                            arac.CariBorc -= komisyon;
-                            arac.CariBakiye += komisyon;
+                            araccari.CariBorc -= komisyon;
+                            araccari.CariBakiye += komisyon;
                             c.SaveChanges();
                         }
                     }
@@ -852,12 +852,12 @@ namespace MvcTicariOtomasyon.Controllers
 
 
 
-                            arac.CariAlacak -= esksfr.Nakliyefiyat;
-                            arac.CariBakiye -= esksfr.Nakliyefiyat;
-                            arac.CariBorc += esksfr.Aracaödenentutar;
-                            arac.CariBakiye += esksfr.Aracaödenentutar;
-                            arac.CariBorc += esksfr.Komisyon;
-                            arac.CariBakiye += esksfr.Komisyon;
+                            araccari.CariAlacak -= esksfr.Nakliyefiyat;
+                            araccari.CariBakiye -= esksfr.Nakliyefiyat;
+                            araccari.CariBorc += esksfr.Aracaödenentutar;
+                            araccari.CariBakiye += esksfr.Aracaödenentutar;
+                            araccari.CariBorc += esksfr.Komisyon;
+                            araccari.CariBakiye += esksfr.Komisyon;
 
                             cari.CariBorc += esksfr.NavlunBedel;
                             cari.CariAlacak -= esksfr.Alinantutar;
@@ -882,10 +882,10 @@ namespace MvcTicariOtomasyon.Controllers
                             araclar.Aracborc += esksfr.Aracaödenentutar;
                             araclar.AracBakiye += esksfr.Aracaödenentutar;
 
-                            arac.CariAlacak -= esksfr.Nakliyefiyat;
-                            arac.CariBakiye -= esksfr.Nakliyefiyat;
-                            arac.CariBorc += esksfr.Aracaödenentutar;
-                            arac.CariBakiye += esksfr.Aracaödenentutar;
+                            araccari.CariAlacak -= esksfr.Nakliyefiyat;
+                            araccari.CariBakiye -= esksfr.Nakliyefiyat;
+                            araccari.CariBorc += esksfr.Aracaödenentutar;
+                            araccari.CariBakiye += esksfr.Aracaödenentutar;
 
 
                             cari.CariBorc += esksfr.NavlunBedel;
@@ -946,7 +946,7 @@ namespace MvcTicariOtomasyon.Controllers
                 Araclar araclarx = c.Araclars.Find(esksfr.Aracid);
                 int aracgrupx = araclarx.Aracgrubuid;
                 Cari carix = c.Caris.Find(esksfr.Cariid);
-                Cari aracx = c.Caris.Find(araclarx.Cariid);
+                Cari araccarix = c.Caris.Find(araclarx.Cariid);
                 Guzergah guzergahx = c.Guzergahs.Find(esksfr.Güzergahid);
                 Cari nakliyecix = c.Caris.Find(esksfr.Nakliyeciid);
                 c.SaveChanges();
@@ -987,17 +987,17 @@ namespace MvcTicariOtomasyon.Controllers
                                 };
                                 c.Arachareketler.Add(arachareket);
                             }
-                            aracx.CariBorc += komisyon;
-                            aracx.CariBakiye -= komisyon;
+                            araccarix.CariBorc += komisyon;
+                            araccarix.CariBakiye -= komisyon;
                             if (komisyon > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = aracx.Cariid,
+                                    Cariid = araccarix.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = 0,
                                     Alacak = esksfr.Komisyon,
-                                    Bakiye = aracx.CariBakiye,
+                                    Bakiye = araccarix.CariBakiye,
                                     Acıklama = "Komisyon",
                                     Seferid = p.Seferid,
                                 };
@@ -1295,49 +1295,49 @@ namespace MvcTicariOtomasyon.Controllers
                                 };
                                 c.Arachareketler.Add(arachareket);
                             }
-                            aracx.CariAlacak += esksfr.Nakliyefiyat;
-                            aracx.CariBakiye += esksfr.Nakliyefiyat;
+                            araccarix.CariAlacak += esksfr.Nakliyefiyat;
+                            araccarix.CariBakiye += esksfr.Nakliyefiyat;
                             if (esksfr.Nakliyefiyat > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = aracx.Cariid,
+                                    Cariid = araccarix.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = 0,
                                     Alacak = esksfr.Nakliyefiyat,
-                                    Bakiye = aracx.CariBakiye,
+                                    Bakiye = araccarix.CariBakiye,
                                     Acıklama = "Nakliye Alacak",
                                     Seferid = p.Seferid,
                                 };
                                 c.CariHareketler.Add(carihareket);
                             }
-                            aracx.CariBorc -= esksfr.Aracaödenentutar;
-                            aracx.CariBakiye -= esksfr.Aracaödenentutar;
+                            araccarix.CariBorc -= esksfr.Aracaödenentutar;
+                            araccarix.CariBakiye -= esksfr.Aracaödenentutar;
                             if (esksfr.Aracaödenentutar > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = aracx.Cariid,
+                                    Cariid = araccarix.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = -esksfr.Aracaödenentutar,
                                     Alacak = 0,
-                                    Bakiye = aracx.CariBakiye,
+                                    Bakiye = araccarix.CariBakiye,
                                     Acıklama = "Araca ödenen tutar ",
                                     Seferid = p.Seferid,
                                 };
                                 c.CariHareketler.Add(carihareket);
                             }
-                            aracx.CariBorc -= esksfr.Komisyon;
-                            aracx.CariBakiye -= esksfr.Komisyon;
+                            araccarix.CariBorc -= esksfr.Komisyon;
+                            araccarix.CariBakiye -= esksfr.Komisyon;
                             if (esksfr.Komisyon > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = aracx.Cariid,
+                                    Cariid = araccarix.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = -esksfr.Komisyon,
                                     Alacak = 0,
-                                    Bakiye = aracx.CariBakiye,
+                                    Bakiye = araccarix.CariBakiye,
                                     Acıklama = "Komisyon",
                                     Seferid = p.Seferid
                                 };
@@ -1420,33 +1420,33 @@ namespace MvcTicariOtomasyon.Controllers
                                 };
                                 c.Arachareketler.Add(arachareket);
                             }
-                            aracx.CariAlacak += esksfr.Nakliyefiyat;
-                            aracx.CariBakiye += esksfr.Nakliyefiyat;
+                            araccarix.CariAlacak += esksfr.Nakliyefiyat;
+                            araccarix.CariBakiye += esksfr.Nakliyefiyat;
                             if (esksfr.Nakliyefiyat > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = aracx.Cariid,
+                                    Cariid = araccarix.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = 0,
                                     Alacak = esksfr.Nakliyefiyat,
-                                    Bakiye = aracx.CariBakiye,
+                                    Bakiye = araccarix.CariBakiye,
                                     Acıklama = "Nakliye",
                                     Seferid = p.Seferid
                                 };
                                 c.CariHareketler.Add(carihareket);
                             }
-                            aracx.CariBorc -= esksfr.Aracaödenentutar;
-                            aracx.CariBakiye -= esksfr.Aracaödenentutar;
+                            araccarix.CariBorc -= esksfr.Aracaödenentutar;
+                            araccarix.CariBakiye -= esksfr.Aracaödenentutar;
                             if (esksfr.Aracaödenentutar > 0)
                             {
                                 CariHareket carihareket = new CariHareket
                                 {
-                                    Cariid = aracx.Cariid,
+                                    Cariid = araccarix.Cariid,
                                     Tarih = DateTime.Now,
                                     Borc = -esksfr.Aracaödenentutar,
                                     Alacak = 0,
-                                    Bakiye = aracx.CariBakiye,
+                                    Bakiye = araccarix.CariBakiye,
                                     Acıklama = "Araca ödenen tutar",
                                     Seferid = p.Seferid
                                 };
@@ -1557,22 +1557,22 @@ namespace MvcTicariOtomasyon.Controllers
         {
             try
             {
-                var aracbul = c.Seferlers.Find(id);
-                Kasa kasa = c.Kasas.Find(aracbul.Kasaid);
-                Araclar araclar = c.Araclars.Find(aracbul.Aracid);
-                Cari cari = c.Caris.Find(aracbul.Cariid);
-                Cari arac = c.Caris.Find(araclar.Cariid);
-                int komisyon = aracbul.Komisyon;
-                if (aracbul.KomisyonluSefer)
+                var sefer = c.Seferlers.Find(id);
+                Kasa kasa = c.Kasas.Find(sefer.Kasaid);
+                Araclar araclar = c.Araclars.Find(sefer.Aracid);
+                Cari cari = c.Caris.Find(sefer.Cariid);
+                Cari araccari = c.Caris.Find(araclar.Cariid);
+                int komisyon = sefer.Komisyon;
+                if (sefer.KomisyonluSefer)
                 {
-                    if (aracbul.Carimi)
+                    if (sefer.Carimi)
                     {
                         araclar.Aracborc -= komisyon;
                         araclar.AracBakiye += komisyon;
                         if (araclar.Aracgrubuid != 1)
                         {
-                            arac.CariBorc -= komisyon;
-                            arac.CariBakiye += komisyon;
+                            araccari.CariBorc -= komisyon;
+                            araccari.CariBakiye += komisyon;
                         }
                     }
                     else if (kasa != null)
@@ -1583,18 +1583,18 @@ namespace MvcTicariOtomasyon.Controllers
                 }
                 else
                 {
-                    araclar.Aracalacak -= aracbul.Nakliyefiyat;
-                    araclar.AracBakiye -= aracbul.Nakliyefiyat;
-                    cari.CariBorc += aracbul.NavlunBedel;
-                    cari.CariAlacak -= aracbul.Alinantutar;
-                    cari.CariBakiye += aracbul.NavlunBedel - aracbul.Alinantutar;
-                    kasa.Giren -= aracbul.Alinantutar;
-                    kasa.Bakiye -= aracbul.Alinantutar;
+                    araclar.Aracalacak -= sefer.Nakliyefiyat;
+                    araclar.AracBakiye -= sefer.Nakliyefiyat;
+                    cari.CariBorc += sefer.NavlunBedel;
+                    cari.CariAlacak -= sefer.Alinantutar;
+                    cari.CariBakiye += sefer.NavlunBedel - sefer.Alinantutar;
+                    kasa.Giren -= sefer.Alinantutar;
+                    kasa.Bakiye -= sefer.Alinantutar;
                     if (araclar.Aracgrubuid == 1)
                     {
                         araclar.Aracborc += komisyon;
                         araclar.AracBakiye += komisyon;
-                        if (aracbul.Carimi)
+                        if (sefer.Carimi)
                         {
                             cari.CariAlacak -= komisyon;
                             cari.CariBakiye -= komisyon;
@@ -1607,17 +1607,17 @@ namespace MvcTicariOtomasyon.Controllers
                     }
                     else
                     {
-                        araclar.Aracborc += aracbul.Aracaödenentutar;
-                        araclar.AracBakiye += aracbul.Aracaödenentutar;
-                        arac.CariAlacak -= aracbul.Nakliyefiyat;
-                        arac.CariBorc += aracbul.Aracaödenentutar;
-                        arac.CariBakiye -= aracbul.Nakliyefiyat - aracbul.Aracaödenentutar;
-                        if (aracbul.Carimi)
+                        araclar.Aracborc += sefer.Aracaödenentutar;
+                        araclar.AracBakiye += sefer.Aracaödenentutar;
+                        araccari.CariAlacak -= sefer.Nakliyefiyat;
+                        araccari.CariBorc += sefer.Aracaödenentutar;
+                        araccari.CariBakiye -= sefer.Nakliyefiyat - sefer.Aracaödenentutar;
+                        if (sefer.Carimi)
                         {
                             araclar.Aracborc += komisyon;
                             araclar.AracBakiye += komisyon;
-                            arac.CariBorc += komisyon;
-                            arac.CariBakiye += komisyon;
+                            araccari.CariBorc += komisyon;
+                            araccari.CariBakiye += komisyon;
                         }
                         else
                         {
@@ -1626,10 +1626,10 @@ namespace MvcTicariOtomasyon.Controllers
                         }
                     }
                 }
-                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.seferid == aracbul.Seferid && !x.Acıklama.StartsWith("Araç Masraf")));
-                c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Seferid == aracbul.Seferid));
-                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Seferid == aracbul.Seferid));
-                c.Seferlers.Remove(aracbul);
+                c.Arachareketler.RemoveRange(c.Arachareketler.Where(x => x.seferid == sefer.Seferid && !x.Acıklama.StartsWith("Araç Masraf")));
+                c.CariHareketler.RemoveRange(c.CariHareketler.Where(x => x.Seferid == sefer.Seferid));
+                c.Kasahareketler.RemoveRange(c.Kasahareketler.Where(x => x.Seferid == sefer.Seferid));
+                c.Seferlers.Remove(sefer);
                 c.SaveChanges();
                 return RedirectToAction("Index");
             }
